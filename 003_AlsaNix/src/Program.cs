@@ -63,6 +63,7 @@ namespace AlsaNix {
 
             if(bg_process) {
                 VALNERA.AppInfo.ShuttingDown = true;
+                log_file.Close();
                 return;
             }
             

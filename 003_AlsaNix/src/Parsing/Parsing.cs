@@ -1,5 +1,6 @@
 using VALNERA.Logging;
 using AlsaNix.Data;
+using AlsaNix.Data.Genetec;
 using AlsaNix.Data.Parsing;
 using System;
 using System.Collections.Generic;

@@ -4,13 +4,9 @@ using System.Linq;
 using System.ServiceModel;
 using System.Threading;
 using VALNERA;
-using VALNERA.Authentication;
 using VALNERA.Logging;
-using VALNERA.Utlity;
-using AlsaNix.Config;
 using AlsaNix.Data.Genetec;
 using AlsaNix.LPR;
-using AlsaNix.ServiceModules;
 
 namespace AlsaNix.Threads
 {

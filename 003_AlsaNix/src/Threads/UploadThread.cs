@@ -3,14 +3,10 @@ using System.IO;
 using System.ServiceModel;
 using System.Threading;
 using VALNERA;
-using VALNERA.Authentication;
 using VALNERA.Logging;
-using VALNERA.Utlity;
-using AlsaNix.Config;
 using AlsaNix.Data.Genetec;
 using AlsaNix.LPR;
 using AlsaNix.Parsing;
-using AlsaNix.ServiceModules;
 
 namespace AlsaNix.Threads
 {

@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Threading;
+
+namespace Tests
+{
+    static class TestSupport
+    {
+        public static string NewFolder()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "lprsync-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(path);
+            return path;
+        }
+
+        public static bool WaitFor(Func<bool> condition, int seconds = 15)
+        {
+            DateTime until = DateTime.Now.AddSeconds(seconds);
+            while (DateTime.Now < until)
+            {
+                try
+                {
+                    if (condition()) return true;
+                }
+                catch (IOException) { }
+                Thread.Sleep(100);
+            }
+            return condition();
+        }
+
+        /// <summary>
+        /// GET on the status service; an error status gives its code as "HTTP nnn".
+        /// </summary>
+        public static string Get(string operation)
+        {
+            try
+            {
+                using (var client = new WebClient())
+                    return client.DownloadString("http://localhost:14100/AlsaNix/json/" + operation);
+            }
+            catch (WebException ex) when (ex.Response is HttpWebResponse response)
+            {
+                return "HTTP " + (int)response.StatusCode;
+            }
+        }
+    }
+}
