@@ -30,6 +30,24 @@ namespace Tests
         }
 
         /// <summary>
+        /// A sample drop file from tests/data.
+        /// </summary>
+        public static string Sample(string kind, string name)
+        {
+            return File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", kind, name));
+        }
+
+        /// <summary>
+        /// Reads a file that another thread may be writing: a plain read would make that write fail.
+        /// </summary>
+        public static string ReadShared(string path)
+        {
+            using (var stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            using (var reader = new StreamReader(stream))
+                return reader.ReadToEnd();
+        }
+
+        /// <summary>
         /// GET on the status service; an error status gives its code as "HTTP nnn".
         /// </summary>
         public static string Get(string operation)

@@ -24,8 +24,8 @@ namespace Tests
 
                 string path = (string)log.CurrentLogFile;
                 Assert.StartsWith(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Logs", "ValneraTests"), path);
-                Assert.True(TestSupport.WaitFor(() => File.ReadAllText(path).Contains("last message")));
-                string text = File.ReadAllText(path);
+                Assert.True(TestSupport.WaitFor(() => TestSupport.ReadShared(path).Contains("last message")));
+                string text = TestSupport.ReadShared(path);
                 Assert.Contains("(MESSAGE) first message", text);
                 Assert.Contains("(ERROR  ) broken thing", text);
                 Assert.Contains("inner cause", text);
@@ -74,8 +74,8 @@ namespace Tests
                 var log = new LogFile(xml.DocumentElement);
                 log.WaitForStart();
                 log.Close();
-                Assert.True(TestSupport.WaitFor(() => File.ReadAllText(path).Contains("Log file started"), 30));
-                Assert.Equal(append, File.ReadAllText(path).Contains("earlier run"));
+                Assert.True(TestSupport.WaitFor(() => TestSupport.ReadShared(path).Contains("Log file started"), 30));
+                Assert.Equal(append, TestSupport.ReadShared(path).Contains("earlier run"));
             }
         }
 

@@ -142,7 +142,7 @@ namespace LORLENO_LPR_Status
                     {
                         // The status call comes first. Any failure inside MakeAPICall yields
                         // false, so an unreachable service is reported as down.
-                        if (MakeAPICall<bool>("status"))
+                        if (MakeAPICall<bool>("Status"))
                         {
                             ChangeLabelText(lblServiceResult, "LORLENO LPR Sync Service is running.");
                         }
@@ -159,24 +159,24 @@ namespace LORLENO_LPR_Status
                         }
 
                         // A failed call returns 0, so the label shows "0" rather than an error.
-                        ChangeLabelText(lblNumReadsResult, MakeAPICall<int>("getnumreads").ToString());
-                        DateTime? last_read_date = MakeAPICall<DateTime?>("getlastread");
+                        ChangeLabelText(lblNumReadsResult, MakeAPICall<int>("GetNumReads").ToString());
+                        DateTime? last_read_date = MakeAPICall<DateTime?>("GetLastRead");
                         // The parsed value is turned into local time before formatting, and a
                         // missing value shows "N/A". For example, 14:30 UTC appears as 09:30 on a
                         // machine at UTC-5.
                         ChangeLabelText(lblLastReadResult, last_read_date.HasValue ? last_read_date.Value.ToLocalTime().ToString("MM/dd/yyyy HH:mm") : "N/A");
 
-                        ChangeLabelText(lblNumHitsResult, MakeAPICall<int>("getnumhits").ToString());
-                        DateTime? last_hit_date = MakeAPICall<DateTime?>("getlasthit");
+                        ChangeLabelText(lblNumHitsResult, MakeAPICall<int>("GetNumHits").ToString());
+                        DateTime? last_hit_date = MakeAPICall<DateTime?>("GetLastHit");
                         ChangeLabelText(lblLastHitResult, last_hit_date.HasValue ? last_hit_date.Value.ToLocalTime().ToString("MM/dd/yyyy HH:mm") : "N/A");
 
-                        DateTime? last_sync_date = MakeAPICall<DateTime?>("getlastsync");
+                        DateTime? last_sync_date = MakeAPICall<DateTime?>("GetLastSync");
                         ChangeLabelText(lblLastSyncResult, last_sync_date.HasValue ? last_sync_date.Value.ToLocalTime().ToString("MM/dd/yyyy HH:mm") : "N/A");
 
-                        DateTime? last_full_sync_date = MakeAPICall<DateTime?>("getlastfullsync");
+                        DateTime? last_full_sync_date = MakeAPICall<DateTime?>("GetLastFullSync");
                         ChangeLabelText(lblLastFullSyncResult, last_full_sync_date.HasValue ? last_full_sync_date.Value.ToLocalTime().ToString("MM/dd/yyyy HH:mm") : "N/A");
 
-                        List<LPRFileInfo> file_statuses = MakeAPICall<List<LPRFileInfo>>("getfilestatuses");
+                        List<LPRFileInfo> file_statuses = MakeAPICall<List<LPRFileInfo>>("GetFileStatuses");
                         populateChart(file_statuses);
 
                         String[] log_file_listing = MakeAPICall<String[]>("GetLogFileListing");
@@ -328,6 +328,11 @@ namespace LORLENO_LPR_Status
                             json_data = streamReader.ReadToEnd();
                         }
 
+                        // WCF writes a date as "\/Date(ms+0000)\/" with the offset of a local time;
+                        // the milliseconds are UTC. Mono's JavaScriptSerializer throws on the offset,
+                        // so it is dropped, as .NET's serializer ignores it.
+                        json_data = System.Text.RegularExpressions.Regex.Replace(json_data, @"\\/Date\((-?\d+)[+-]\d{4}\)\\/", @"\/Date($1)\/");
+
                         JavaScriptSerializer jsonSerializer = new JavaScriptSerializer();
                         // JavaScriptSerializer turns JSON dates into UTC DateTime values, which is
                         // why RefreshData calls ToLocalTime.
@@ -388,7 +393,7 @@ namespace LORLENO_LPR_Status
         private void btnFullSync_Click(object sender, EventArgs e)
         {
             // Runs on the UI thread, so the window waits for the service to reply.
-            bool result = MakeAPICall<bool>("forcefullsync");
+            bool result = MakeAPICall<bool>("ForceFullSync");
         }
 
         private void btnViewLogs_Click(object sender, EventArgs e)
@@ -399,7 +404,7 @@ namespace LORLENO_LPR_Status
             String[] selected = new String[2] { "filename", selected_filename };
 
             // If the call fails, the viewer receives null content.
-            String data = MakeAPICall<String>("getlogfilecontent", selected);
+            String data = MakeAPICall<String>("GetLogFileContent", selected);
 
             SimpleLogViewer.ShowDialog(data, selected_filename, this);
         }
@@ -407,14 +412,14 @@ namespace LORLENO_LPR_Status
         private void cboLPRMode_EditValueChanged(object sender, EventArgs e)
         {
             // Every setting handler follows this pattern: a new thread waits for the lock and then
-            // posts one "updatesetting" call with the control's current value.
+            // posts one "UpdateSetting" call with the control's current value.
             Thread thread = new Thread(delegate ()
             {
                 lock (lock_mechanism)
                 {
                     if (!this.updating)
                     {
-                        MakeAPICall<bool>("updatesetting", new string[4] { "setting", "lpr_mode", "value", cboLPRMode.EditValue.ToString() });
+                        MakeAPICall<bool>("UpdateSetting", new string[4] { "setting", "lpr_mode", "value", cboLPRMode.EditValue.ToString() });
                     }
                 }
             });
@@ -430,7 +435,7 @@ namespace LORLENO_LPR_Status
                 {
                     if (!this.updating)
                     {
-                        MakeAPICall<bool>("updatesetting", new string[4] { "setting", "lorleno_server_url", "value", txtServerURL.EditValue.ToString() });
+                        MakeAPICall<bool>("UpdateSetting", new string[4] { "setting", "lorleno_server_url", "value", txtServerURL.EditValue.ToString() });
                     }
                 }
             });
@@ -446,7 +451,7 @@ namespace LORLENO_LPR_Status
                 {
                     if (!this.updating)
                     {
-                        MakeAPICall<bool>("updatesetting", new string[4] { "setting", "lorleno_server_api_key", "value", txtApiKey.EditValue.ToString() });
+                        MakeAPICall<bool>("UpdateSetting", new string[4] { "setting", "lorleno_server_api_key", "value", txtApiKey.EditValue.ToString() });
                     }
                 }
             });
@@ -462,7 +467,7 @@ namespace LORLENO_LPR_Status
                 {
                     if (!this.updating)
                     {
-                        MakeAPICall<bool>("updatesetting", new string[4] { "setting", "hits_reads_directory", "value", txtHitsDir.EditValue.ToString() });
+                        MakeAPICall<bool>("UpdateSetting", new string[4] { "setting", "hits_reads_directory", "value", txtHitsDir.EditValue.ToString() });
                     }
                 }
             });
@@ -478,7 +483,7 @@ namespace LORLENO_LPR_Status
                 {
                     if (!this.updating)
                     {
-                        MakeAPICall<bool>("updatesetting", new string[4] { "setting", "export_directory", "value", txtScoffDir.EditValue.ToString() });
+                        MakeAPICall<bool>("UpdateSetting", new string[4] { "setting", "export_directory", "value", txtScoffDir.EditValue.ToString() });
                     }
                 }
             });
@@ -495,7 +500,7 @@ namespace LORLENO_LPR_Status
                     if (!this.updating)
                     {
                         // Sleep times are sent as 24-hour "HH:mm", so 10:05 PM is sent as "22:05".
-                        MakeAPICall<bool>("updatesetting", new string[4] { "setting", "sleep_start_time", "value", tmeStartSleep.Time.ToString("HH:mm")});
+                        MakeAPICall<bool>("UpdateSetting", new string[4] { "setting", "sleep_start_time", "value", tmeStartSleep.Time.ToString("HH:mm")});
                     }
                 }
             });
@@ -511,7 +516,7 @@ namespace LORLENO_LPR_Status
                 {
                     if (!this.updating)
                     {
-                        MakeAPICall<bool>("updatesetting", new string[4] { "setting", "sleep_end_time", "value", tmeEndSleep.Time.ToString("HH:mm")});
+                        MakeAPICall<bool>("UpdateSetting", new string[4] { "setting", "sleep_end_time", "value", tmeEndSleep.Time.ToString("HH:mm")});
                     }
                 }
             });
@@ -536,7 +541,7 @@ namespace LORLENO_LPR_Status
                     if (!this.updating)
                     {
                         // bool.ToString sends "True" or "False".
-                        MakeAPICall<bool>("updatesetting", new string[4] { "setting", "process_reads", "value", chkProcessReads.Checked.ToString() });
+                        MakeAPICall<bool>("UpdateSetting", new string[4] { "setting", "process_reads", "value", chkProcessReads.Checked.ToString() });
                     }
                 }
             });
@@ -552,7 +557,7 @@ namespace LORLENO_LPR_Status
                 {
                     if (!this.updating)
                     {
-                        MakeAPICall<bool>("updatesetting", new string[4] { "setting", "process_read_images", "value", chkProcessReadImages.Checked.ToString() });
+                        MakeAPICall<bool>("UpdateSetting", new string[4] { "setting", "process_read_images", "value", chkProcessReadImages.Checked.ToString() });
                     }
                 }
             });
@@ -568,7 +573,7 @@ namespace LORLENO_LPR_Status
                 {
                     if (!this.updating)
                     {
-                        MakeAPICall<bool>("updatesetting", new string[4] { "setting", "process_hits", "value", chkProcessHits.Checked.ToString() });
+                        MakeAPICall<bool>("UpdateSetting", new string[4] { "setting", "process_hits", "value", chkProcessHits.Checked.ToString() });
                     }
                 }
             });
@@ -586,7 +591,7 @@ namespace LORLENO_LPR_Status
                     {
                         // The spin edit's text is sent, which the "N00" mask keeps as a whole
                         // number such as "30". The spin edit caps it at 365.
-                        MakeAPICall<bool>("updatesetting", new string[4] { "setting", "purge_days", "value", speRetainData.Text });
+                        MakeAPICall<bool>("UpdateSetting", new string[4] { "setting", "purge_days", "value", speRetainData.Text });
                     }
                 }
             });
@@ -602,7 +607,7 @@ namespace LORLENO_LPR_Status
                 {
                     if (!this.updating)
                     {
-                        MakeAPICall<bool>("updatesetting", new string[4] { "setting", "process_occupancy", "value", chkProcessOccupancy.Checked.ToString() });
+                        MakeAPICall<bool>("UpdateSetting", new string[4] { "setting", "process_occupancy", "value", chkProcessOccupancy.Checked.ToString() });
                     }
                 }
             });
@@ -618,7 +623,7 @@ namespace LORLENO_LPR_Status
                 {
                     if (!this.updating)
                     {
-                        MakeAPICall<bool>("updatesetting", new string[4] { "setting", "num_occupancies_to_send", "value", speOccupancyToSend.Text });
+                        MakeAPICall<bool>("UpdateSetting", new string[4] { "setting", "num_occupancies_to_send", "value", speOccupancyToSend.Text });
                     }
                 }
             });
@@ -634,7 +639,7 @@ namespace LORLENO_LPR_Status
                 {
                     if (!this.updating)
                     {
-                        MakeAPICall<bool>("updatesetting", new string[4] { "setting", "ignore_camera", "value", txtIgnoreCamera.EditValue.ToString() });
+                        MakeAPICall<bool>("UpdateSetting", new string[4] { "setting", "ignore_camera", "value", txtIgnoreCamera.EditValue.ToString() });
                     }
                 }
             });

@@ -695,7 +695,7 @@ namespace AlsaNix.Parsing
                 string ruleName = (string)record.Fields[FIELD_PARKINGRULENAME];
                 if (!string.IsNullOrEmpty(ruleName) && ruleName.Length > 200)
                 {
-                    ruleName = ruleName.Substring(0, 25);
+                    ruleName = ruleName.Substring(0, 200);
                 }
 	            hit.Custom1 = vioReason;
 	            hit.Custom2 = ruleName;

@@ -158,6 +158,8 @@ namespace AlsaNix.WebService {
                 case "process_reads":
                 case "process_read_images":
                 case "process_hits":
+                case "process_occupancy":
+                case "num_occupancies_to_send":
                     Program.main_service.UpdateSetting(setting, value);
                     break;
                 case "sleep_start_time":
