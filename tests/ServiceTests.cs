@@ -53,6 +53,7 @@ namespace Tests
         [Fact]
         public void StatusCountsDatesAndFiles()
         {
+            int reads = int.Parse(TestSupport.Get("GetNumReads")), hits = int.Parse(TestSupport.Get("GetNumHits"));
             string today = Path.Combine(service.Folder, "Hits", "Backup", DateTime.Now.ToString("yyyy-MM-dd"));
             Directory.CreateDirectory(today);
             File.WriteAllText(Path.Combine(today, "120000_Read_1.xml"), "<Read/>");
@@ -63,8 +64,8 @@ namespace Tests
             DownloadThread.last_full_sync = DownloadThread.last_sync;
 
             Assert.Equal("true", TestSupport.Get("Status"));
-            Assert.Equal("1", TestSupport.Get("GetNumReads"));
-            Assert.Equal("2", TestSupport.Get("GetNumHits"));
+            Assert.Equal(reads + 1, int.Parse(TestSupport.Get("GetNumReads")));
+            Assert.Equal(hits + 2, int.Parse(TestSupport.Get("GetNumHits")));
             Assert.StartsWith("\"\\/Date(", TestSupport.Get("GetLastRead"));
             Assert.StartsWith("\"\\/Date(", TestSupport.Get("GetLastHit"));
             long ms = (long)(DownloadThread.last_sync.Value.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;

@@ -73,9 +73,17 @@ namespace Tests
             return TestSupport.WaitFor(() => Directory.GetFiles(Hits).Length == 0, 60);
         }
 
+        /// <summary>
+        /// The threads end at the end of their sleep, the download thread's 30 s after its last
+        /// pass. One still asleep when the process ends is aborted into its error pause, and the
+        /// process waits for that.
+        /// </summary>
         public void Dispose()
         {
             AppInfo.ShuttingDown = true;
+            DateTime threads_ended = (DownloadThread.last_sync ?? DateTime.Now).AddSeconds(32);
+            if (threads_ended > DateTime.Now)
+                System.Threading.Thread.Sleep(threads_ended - DateTime.Now);
             server.Close();
         }
     }

@@ -23,7 +23,10 @@ namespace Tests
                 {
                     if (condition()) return true;
                 }
-                catch (IOException) { }
+                catch (Exception)
+                {
+                    // Not yet: a file still being written, a window still opening.
+                }
                 Thread.Sleep(100);
             }
             return condition();

@@ -245,14 +245,14 @@ namespace LORLENO_LPR_Status
             this.cboLogFiles.FormattingEnabled = true;
             this.cboLogFiles.Location = new System.Drawing.Point(5, 16);
             this.cboLogFiles.Name = "cboLogFiles";
-            this.cboLogFiles.Size = new System.Drawing.Size(452, 21);
+            this.cboLogFiles.Size = new System.Drawing.Size(366, 21);
             this.cboLogFiles.TabIndex = 16;
             // 
             // btnViewLogs
             // 
             this.btnViewLogs.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.btnViewLogs.Enabled = false;
-            this.btnViewLogs.Location = new System.Drawing.Point(639, 42);
+            this.btnViewLogs.Location = new System.Drawing.Point(377, 15);
             this.btnViewLogs.Name = "btnViewLogs";
             this.btnViewLogs.Size = new System.Drawing.Size(80, 22);
             this.btnViewLogs.TabIndex = 17;

@@ -191,7 +191,7 @@ namespace DevExpress.XtraEditors
 
         protected override void ShowValue()
         {
-            box.SelectedIndex = box.Items.IndexOf(EditValue);
+            box.SelectedIndex = EditValue == null ? -1 : box.Items.IndexOf(EditValue);
         }
     }
 
