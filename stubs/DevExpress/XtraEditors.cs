@@ -303,8 +303,15 @@ namespace DevExpress.XtraEditors
         }
     }
 
+    /// <summary>
+    /// Sizes itself to its text, as the DevExpress label does.
+    /// </summary>
     public class LabelControl : Label
     {
+        public LabelControl()
+        {
+            AutoSize = true;
+        }
     }
 
     public class AppearanceOptions
