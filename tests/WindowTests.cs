@@ -253,10 +253,10 @@ namespace Tests
             try
             {
                 IntPtr window = IntPtr.Zero;
-                Assert.True(TestSupport.WaitFor(() => (window = X11.FindWindow("LORLENO LPR Sync Status")) != IntPtr.Zero, 30));
+                Assert.True(TestSupport.WaitFor(() => (window = X11.FindWindow("LORLENO LPR Sync Status")) != IntPtr.Zero, 30), "no window");
                 Thread.Sleep(2000);
                 X11.Close(window);
-                Assert.True(child.WaitForExit(20000));
+                Assert.True(child.WaitForExit(20000), "still running");
                 Assert.Equal(1, child.ExitCode);
             }
             finally
