@@ -254,7 +254,20 @@ namespace Tests
             {
                 IntPtr window = IntPtr.Zero;
                 Assert.True(TestSupport.WaitFor(() => (window = X11.FindWindow("LORLENO LPR Sync Status")) != IntPtr.Zero, 30), "no window");
-                Thread.Sleep(2000);
+                // As a person would, close it once it has loaded and sent back what it loaded (each
+                // of those calls rewrites settings.config). Under Mono, Environment.Exit can hang
+                // while its other threads wait on the window's lock.
+                DateTime written = DateTime.MinValue, quiet_since = DateTime.Now;
+                TestSupport.WaitFor(() =>
+                {
+                    DateTime now = File.GetLastWriteTime(service.SettingsFile);
+                    if (now != written)
+                    {
+                        written = now;
+                        quiet_since = DateTime.Now;
+                    }
+                    return DateTime.Now - quiet_since > TimeSpan.FromSeconds(3);
+                }, 60);
                 X11.Close(window);
                 Assert.True(child.WaitForExit(20000), "still running");
                 Assert.Equal(1, child.ExitCode);
