@@ -317,6 +317,9 @@ namespace LORLENO_LPR_Status
                 // also end in default(T).
                 HttpWebResponse httpWebResponse = (HttpWebResponse)webRequest.GetResponse();
 
+                // Under Mono a response that is not disposed keeps its connection, and once two
+                // are kept every later call waits until it times out.
+                using (httpWebResponse)
                 using (Stream httpResponseStream = httpWebResponse.GetResponseStream())
                 {
                     if (httpResponseStream != null)
