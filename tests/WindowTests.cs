@@ -44,6 +44,7 @@ namespace Tests
         /// </summary>
         public void Dispose()
         {
+            TestSupport.WaitFor(() => Get(() => Find<Button>("btnRefresh").Enabled));
             Run(() =>
             {
                 Form.FormClosed -= (FormClosedEventHandler)Delegate.CreateDelegate(typeof(FormClosedEventHandler), Form, "Main_FormClosed");
@@ -71,10 +72,18 @@ namespace Tests
             return Get(() => Find<Control>(name).Text);
         }
 
+        /// <summary>
+        /// Clicks Refresh and waits for the refresh to end: the label changes only once it runs.
+        /// </summary>
         public void Refresh()
         {
-            Run(() => Find<Button>("btnRefresh").PerformClick());
-            Assert.True(TestSupport.WaitFor(() => Get(() => Find<Button>("btnRefresh").Enabled)));
+            Run(() =>
+            {
+                Find<Control>("lblServiceResult").Text = string.Empty;
+                Find<Button>("btnRefresh").PerformClick();
+            });
+            Assert.True(TestSupport.WaitFor(() => Get(() => Find<Button>("btnRefresh").Enabled
+                && Find<Control>("lblServiceResult").Text != string.Empty && Find<Control>("lblServiceResult").Text != "Connecting...")));
         }
 
         /// <summary>
