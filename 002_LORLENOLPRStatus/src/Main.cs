@@ -54,7 +54,7 @@ namespace LORLENO_LPR_Status
             if (button.InvokeRequired)
             {
                 SetButtonEnabledCallback d = new SetButtonEnabledCallback(EnableButton);
-                Invoke(d, new Object[] { button, enable });
+                button.Invoke(d, new Object[] { button, enable });
             }
             else
             {
@@ -67,7 +67,7 @@ namespace LORLENO_LPR_Status
             if (label.InvokeRequired)
             {
                 SetLabelTextCallback d = new SetLabelTextCallback(ChangeLabelText);
-                Invoke(d, new Object[] { label, text });
+                label.Invoke(d, new Object[] { label, text });
             }
             else
             {
@@ -80,7 +80,7 @@ namespace LORLENO_LPR_Status
             if (baseEdit.InvokeRequired)
             {
                 SetEditValueCallback d = new SetEditValueCallback(SetEditValue);
-                Invoke(d, new Object[] { baseEdit, value });
+                baseEdit.Invoke(d, new Object[] { baseEdit, value });
             }
             else
             {
@@ -97,7 +97,7 @@ namespace LORLENO_LPR_Status
             if (comboEdit.InvokeRequired)
             {
                 SetComboValuesCallback d = new SetComboValuesCallback(SetComboValues);
-                Invoke(d, new Object[] { comboEdit, values });
+                comboEdit.Invoke(d, new Object[] { comboEdit, values });
             }
             else
             {
