@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using AlsaNix.Configuration;
 using Xunit;
 
 namespace Tests
@@ -45,11 +44,9 @@ namespace Tests
         public void ServiceStartsUnderMonoServiceAndStops()
         {
             string folder = TestSupport.NewFolder();
-            foreach (string file in new[] { "AlsaNix.exe", "VALNERA.dll", "settings.config" })
+            foreach (string file in new[] { "AlsaNix.exe", "VALNERA.dll" })
                 File.Copy(Path.Combine(bin, file), Path.Combine(folder, file));
-            var settings = new AppSettings(new FileInfo(Path.Combine(folder, "settings.config")));
-            settings.SaveSetting("hits_reads_directory", Path.Combine(folder, "Hits"));
-            settings.SaveSetting("export_directory", Path.Combine(folder, "Export"));
+            TestSupport.ShippedSettings(folder);
 
             Process service = Run("mono-service", "--no-daemon -l:" + Path.Combine(folder, "lock") + " -d:" + folder + " " + Path.Combine(folder, "AlsaNix.exe"), folder);
             try

@@ -19,10 +19,7 @@ namespace Tests
         public StatusServiceFixture()
         {
             SettingsFile = Path.Combine(Folder, "settings.config");
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "settings.config"), SettingsFile);
-            MainService.settings = new AppSettings(new FileInfo(SettingsFile));
-            MainService.settings.SaveSetting("hits_reads_directory", Path.Combine(Folder, "Hits"));
-            MainService.settings.SaveSetting("export_directory", Path.Combine(Folder, "Export"));
+            MainService.settings = TestSupport.ShippedSettings(Folder);
             Program.main_service = new MainService();
             Program.main_service.RefreshSettings();
             Directory.CreateDirectory(MainService.hits_reads_backup_directory);

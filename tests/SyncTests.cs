@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.ServiceModel;
 using AlsaNix;
-using AlsaNix.Configuration;
 using AlsaNix.Threads;
 using VALNERA;
 using Xunit;
@@ -34,13 +33,9 @@ namespace Tests
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sample-data.txt"), DataFile);
             server = LorlenoServer.LorlenoServer.Start("http://localhost:14210/LPR", API_KEY, DataFile, RecordFile);
 
-            string settings_file = Path.Combine(Folder, "settings.config");
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "settings.config"), settings_file);
-            MainService.settings = new AppSettings(new FileInfo(settings_file));
+            MainService.settings = TestSupport.ShippedSettings(Folder);
             MainService.settings.SaveSetting("lorleno_server_url", "http://localhost:14210/LPR");
             MainService.settings.SaveSetting("lorleno_server_api_key", API_KEY);
-            MainService.settings.SaveSetting("hits_reads_directory", Hits);
-            MainService.settings.SaveSetting("export_directory", Export);
             new MainService().RefreshSettings();
             Directory.CreateDirectory(MainService.hits_reads_backup_directory);
 

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Threading;
+using AlsaNix.Configuration;
 
 namespace Tests
 {
@@ -12,6 +13,20 @@ namespace Tests
             string path = Path.Combine(Path.GetTempPath(), "lprsync-tests", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(path);
             return path;
+        }
+
+        /// <summary>
+        /// The shipped settings.config, copied into the folder, with its hits/reads and export
+        /// folders moved to Hits and Export there.
+        /// </summary>
+        public static AppSettings ShippedSettings(string folder)
+        {
+            string path = Path.Combine(folder, "settings.config");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "settings.config"), path);
+            var settings = new AppSettings(new FileInfo(path));
+            settings.SaveSetting("hits_reads_directory", Path.Combine(folder, "Hits"));
+            settings.SaveSetting("export_directory", Path.Combine(folder, "Export"));
+            return settings;
         }
 
         public static bool WaitFor(Func<bool> condition, int seconds = 15)
