@@ -109,6 +109,7 @@ namespace Tests
             Assert.False(saved.GetSetting("process_reads", true));
             Program.main_service.UpdateSetting("process_reads", "True");
             Program.main_service.UpdateSetting("purge_days", "5");
+            Program.main_service.UpdateSetting("sleep_start_time", "00:00");
         }
     }
 }
