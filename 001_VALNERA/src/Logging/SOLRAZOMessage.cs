@@ -18,10 +18,11 @@ namespace VALNERA.Logging
         /// source_exception, because MessageBox has no place for it.
         /// </summary>
         private static MessageDisplayer _message_display = DefaultMessageDisplayer;
+        private static object message_display_lock = new object();
 
         public static void RegisterMessageDisplayer(MessageDisplayer message_display)
         {
-            lock (_message_display)
+            lock (message_display_lock)
             {
                 _message_display = message_display;
             }
@@ -29,7 +30,7 @@ namespace VALNERA.Logging
 
         public static void RestoreDefaultMessageDisplayer()
         {
-            lock (_message_display)
+            lock (message_display_lock)
             {
                 _message_display = DefaultMessageDisplayer;
             }
@@ -128,7 +129,7 @@ namespace VALNERA.Logging
 
         public static DialogResult Show(string message, string title, Exception e, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton)
         {
-            lock (_message_display)
+            lock (message_display_lock)
             {
                 try
                 {
