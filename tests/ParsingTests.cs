@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using AlsaNix;
@@ -35,24 +36,25 @@ namespace Tests
             Assert.Equal(rule.Substring(0, 200), v2.Custom2);
             Assert.Equal("Overstay", v2.Custom1);
             Assert.Equal("GARAGE2", v2.reads[0].zoneName);
+            Assert.Equal(new[] { "VEHICLE_HIT_PLATE_IMAGE" }, v2.reads[0].attachments.Select(a => a.attachment_type));
             Assert.Equal(new DateTimeOffset(2026, 12, 13, 12, 0, 0, TimeSpan.Zero).LocalDateTime, v2.reads[0].readDate);
             Assert.NotEqual(v1.guid, v2.guid);
 
             string read_xml = TestSupport.Sample("genetec", "Read_1.xml")
                 .Replace("Patrol 7", "A patroller name longer than twenty-five")
                 .Replace("<UserName>officer1</UserName>", string.Empty)
-                .Replace("<Latitude>43.6532</Latitude>", "<LatitudeDMS>x45 30 36</LatitudeDMS>")
+                .Replace("<Latitude>43.6532</Latitude>", "<LatitudeDMS>S45 30 36</LatitudeDMS>")
                 .Replace("<Longitude>-79.3832</Longitude>", "<LongitudeDMS>x-73 30 0</LongitudeDMS>");
             var read = (VehicleHitReadInfo)GenetecParsing.ParseFile(Write("Read.xml", read_xml), 2);
             Assert.Equal("A PATROLLER NAME LONGER T", read.vehiclename);
             Assert.Equal("SHARP-1", read.username);
-            Assert.Equal(45.51m, read.gpsY);
+            Assert.Equal(-45.51m, read.gpsY);
             Assert.Equal(-73.5m, read.gpsX);
             Assert.Equal(new DateTime(2026, 12, 13, 10, 15, 30), read.readDate);
             Assert.Equal(new[] { "VEHICLE_HIT_PLATE_IMAGE", "VEHICLE_HIT_CONTEXT_IMAGE" }, read.attachments.Select(a => a.attachment_type));
 
             var hit_read = VehicleHitReadInfo.ConvertToLPRHitRead(read);
-            Assert.Equal(45.51, hit_read.latitude);
+            Assert.Equal(-45.51, hit_read.latitude);
             Assert.Equal("v-7", hit_read.Guid);
         }
 
@@ -109,11 +111,23 @@ namespace Tests
         [Fact]
         public void SenSenFilesByNameTypeAndContent()
         {
-            var read = (ApiSenSenRead)SenSenParsing.ParseFile(Write("read.lower.xml", TestSupport.Sample("sensen", "READ.1.xml")
-                .Replace("43.1,-79.1;43.2,-79.2;43.3,-79.1;", "43.1,-79.1;bad;43.3,-79.1")), null);
+            // Coordinates have a decimal point whatever the machine's culture.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            ApiSenSenRead read;
+            try
+            {
+                read = (ApiSenSenRead)SenSenParsing.ParseFile(Write("read.lower.xml", TestSupport.Sample("sensen", "READ.1.xml")
+                    .Replace("43.1,-79.1;43.2,-79.2;43.3,-79.1;", "43.1,-79.1;bad;43.3,-79.1")), null);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
             Assert.Equal("SEN100", read.plate_number);
             Assert.Equal(new DateTime(2026, 12, 13, 15, 30, 0, DateTimeKind.Utc).ToLocalTime(), read.date);
             Assert.Equal(2, read.zone_polygon.Length);
+            Assert.Equal(43.3, read.zone_polygon[1].latitude);
             Assert.Equal(43.6532, read.enforcement_gps.latitude);
             Assert.Null(read.plate_gps);
 
@@ -161,6 +175,17 @@ namespace Tests
             Assert.Equal(Mode.Genetec, reloaded.GetSetting("broken", Mode.Genetec));
             Assert.False(reloaded.HasSetting("gone"));
             Assert.Throws<InvalidCastException>(() => reloaded.GetSetting("count", 1.5m));
+
+            // Settings kept in a stream are rewritten in place, not appended to.
+            using (var stream = new MemoryStream())
+            {
+                byte[] saved = File.ReadAllBytes(path);
+                stream.Write(saved, 0, saved.Length);
+                stream.Position = 0;
+                new AppSettings(stream).SaveSetting("count", 13);
+                stream.Position = 0;
+                Assert.Equal(13, new AppSettings(stream).GetSetting("count", 0));
+            }
 
             reloaded.SaveSetting("hits_reads_directory", "/data/hits");
             MainService.settings = reloaded;

@@ -61,6 +61,7 @@ namespace Tests
 
                 Process.Start("kill", "-TERM " + service.Id).WaitForExit();
                 Assert.True(service.WaitForExit(30000));
+                Assert.Equal(0, service.ExitCode);
             }
             finally
             {

@@ -86,7 +86,10 @@ namespace Tests
             Assert.True(TestSupport.WaitFor(() => TestSupport.Get("GetLogFileContent?filename=" + log).Contains("Log file started")));
             File.WriteAllText(Path.Combine(service.Folder, "secret.txt"), "secret");
             Assert.StartsWith("HTTP ", TestSupport.Get("GetLogFileContent?filename=" + Uri.EscapeDataString(Path.Combine(service.Folder, "secret.txt"))));
-            Assert.StartsWith("HTTP ", TestSupport.Get("GetLogFileContent?filename=..%2F..%2Fsettings.config"));
+            string refused = TestSupport.Get("GetLogFileContent?filename=..%2F..%2Fsettings.config");
+            Assert.StartsWith("HTTP ", refused);
+            // The caller is not shown the exception's details.
+            Assert.DoesNotContain("StackTrace", refused);
         }
 
         [Fact]

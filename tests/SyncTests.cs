@@ -54,13 +54,11 @@ namespace Tests
         }
 
         /// <summary>
-        /// Drops a file into the hits folder, as written more than two seconds ago.
+        /// Drops a file into the hits folder; it is sent once its last write is two seconds old.
         /// </summary>
         public void Drop(string name, string content)
         {
-            string path = Path.Combine(Hits, name);
-            File.WriteAllText(path, content);
-            File.SetLastAccessTime(path, DateTime.Now.AddMinutes(-1));
+            File.WriteAllText(Path.Combine(Hits, name), content);
         }
 
         public bool WaitForUpload()
@@ -117,7 +115,11 @@ namespace Tests
                 "LOT1;ON;ABC123;2026-06-01;2031-12-31;permit;P-200",
                 "PL-EAST;ON;MULTI1;2026-01-01;2032-12-31;permit;E-2",
                 "LOT1;NY;WARN01;2020-01-01;2021-01-01;warning;",
-                "GARAGE2;QC;NEW777;2026-01-01;2030-12-31;pass;G-77"
+                "GARAGE2;QC;NEW777;2026-01-01;2030-12-31;pass;G-77",
+                // A plate that begins another plate, and a permit number that ends another, replace
+                // only their own lines.
+                "LOT1;ON;ABC12;2026-01-01;2030-12-31;permit;P-12",
+                "PL-EAST;ON;MULTI1;2026-01-01;2033-12-31;permit;2"
             });
             Assert.True(TestSupport.WaitFor(() => ExportFile("GARAGE2.txt").Contains("NEW777"), 70));
             string lot1 = ExportFile("LOT1.txt");
@@ -127,6 +129,8 @@ namespace Tests
             string pl_east = ExportFile("PL-EAST.txt");
             Assert.Contains("PL-EAST;ON;MULTI1;2026-01-01 00:00:00Z;2030-12-31 00:00:00Z;E-1", pl_east);
             Assert.Contains("PL-EAST;ON;MULTI1;2026-01-01 00:00:00Z;2032-12-31 00:00:00Z;E-2", pl_east);
+            Assert.Contains("PL-EAST;ON;MULTI1;2026-01-01 00:00:00Z;2033-12-31 00:00:00Z;2", pl_east);
+            Assert.Contains("LOT1;ON;ABC12;2026-01-01 00:00:00Z;2030-12-31 00:00:00Z;P-12", lot1);
             Assert.DoesNotContain("2030-12-31 00:00:00Z;E-2", pl_east);
             Assert.True(DownloadThread.last_sync > DownloadThread.last_full_sync);
 
@@ -145,6 +149,11 @@ namespace Tests
                 Assert.Contains("GARAGE2;QC;GAR555;2026-01-01 00:00:00Z;2030-12-31 00:00:00Z;G-55", ExportFile("Permits.txt"));
                 Assert.Equal("LOT1;NY;WARN01;2026-03-01 00:00:00Z;2030-03-01 00:00:00Z" + Environment.NewLine
                     + "LOT1;NY;WARN01;2020-01-01 00:00:00Z;2021-01-01 00:00:00Z" + Environment.NewLine, ExportFile("Warnings.txt"));
+
+                // An update in Permits.txt replaces the lines of its own plate only.
+                File.AppendAllLines(sync.DataFile, new[] { "GARAGE2;QC;GAR55;2026-01-01;2031-12-31;permit;G-5" });
+                Assert.True(TestSupport.WaitFor(() => ExportFile("Permits.txt").Contains("GAR55;"), 70));
+                Assert.Contains("GARAGE2;QC;GAR555;2026-01-01 00:00:00Z;2030-12-31 00:00:00Z;G-55", ExportFile("Permits.txt"));
             }
             finally
             {
@@ -183,6 +192,20 @@ namespace Tests
 
             Assert.Equal(reads + 1, status.GetNumReads());
             Assert.Equal(hits + 6, status.GetNumHits());
+
+            // A file still being written waits until its last write is two seconds old.
+            string read = TestSupport.Sample("genetec", "Read_1.xml").Replace("v-7", "v-74");
+            using (var writer = new StreamWriter(Path.Combine(sync.Hits, "Read_4.xml")))
+            {
+                foreach (string line in read.Split('\n'))
+                {
+                    writer.Write(line + "\n");
+                    writer.Flush();
+                    System.Threading.Thread.Sleep(300);
+                }
+            }
+            Assert.True(sync.WaitForUpload());
+            Assert.Contains("guid=v-74", sync.Record);
             Assert.True(status.GetLastRead() > DateTime.Now.AddMinutes(-1));
             Assert.True(status.GetLastHit() > DateTime.Now.AddMinutes(-1));
         }

@@ -66,7 +66,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// GET on the status service; an error status gives its code as "HTTP nnn".
+        /// GET on the status service; an error status gives its code and body as "HTTP nnn body".
         /// </summary>
         public static string Get(string operation)
         {
@@ -77,7 +77,8 @@ namespace Tests
             }
             catch (WebException ex) when (ex.Response is HttpWebResponse response)
             {
-                return "HTTP " + (int)response.StatusCode;
+                using (var reader = new StreamReader(response.GetResponseStream()))
+                    return "HTTP " + (int)response.StatusCode + " " + reader.ReadToEnd();
             }
         }
     }

@@ -78,7 +78,8 @@ namespace AlsaNix {
                 SOLRAZOError.Throw(@"Unknown Error", ex);
             }
 
-            Environment.Exit(1);
+            // A stop asked for ends with 0, a failure with 1.
+            Environment.Exit(VALNERA.AppInfo.ShuttingDown ? 0 : 1);
         }
 
         public void RefreshSettings() {

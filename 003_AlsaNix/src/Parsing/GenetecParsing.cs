@@ -611,10 +611,9 @@ namespace AlsaNix.Parsing
                 {
                     foreach (var ignoreCam in ignore_cameras)
                     {
-                        // Only the ignore entry is trimmed before the compare in this method.
                         if (!string.IsNullOrEmpty(read.sharpName) 
                             && !string.IsNullOrEmpty(ignoreCam) 
-                            && read.sharpName.ToUpper().Equals(ignoreCam.Trim().ToUpper()))
+                            && read.sharpName.Trim().ToUpper().Equals(ignoreCam.Trim().ToUpper()))
                         {
                             return null;
                         }
@@ -782,9 +781,9 @@ namespace AlsaNix.Parsing
             }
 
             VehicleHitReadInfo read = new VehicleHitReadInfo();
-            read.guid = readNode[FIELD_VEHICLE_ID].InnerText;
+            read.guid = readNode[FIELD_VEHICLE_ID]?.InnerText;
             read.PlateNumber = readNode[FIELD_PLATE].InnerText;
-            read.stateCode = readNode[FIELD_STATE].InnerText;
+            read.stateCode = readNode[FIELD_STATE]?.InnerText;
             // SharpName is upper-cased and cut to 25 characters. The hit methods compare this
             // stored value with the ignore list.
             string sharpname = readNode[FIELD_SHARP_NAME] != null ? readNode[FIELD_SHARP_NAME].InnerText : null;
@@ -869,9 +868,10 @@ namespace AlsaNix.Parsing
                 decimal minutes;
                 decimal seconds;
                 decimal dmsTest;
-                // The first character of each DMS string is discarded. The rest must be exactly
-                // "deg min sec", split on single spaces; otherwise Parse or the index throws. For
-                // example, "x45 30 36" gives 45 + 30/60 + 36/3600 = 45.51.
+                // The first character of each DMS string is its hemisphere letter; W and S make
+                // the value negative. The rest must be exactly "deg min sec", split on single
+                // spaces; otherwise Parse or the index throws. For example, "N45 30 36" gives
+                // 45 + 30/60 + 36/3600 = 45.51, and "S45 30 36" gives -45.51.
                 string[] dmsArr = readNode[FIELD_LONGITUDE_DMS].InnerText.Substring(1).Split(' ');
                 dmsTest = decimal.Parse(dmsArr[0]);
                 minutes = decimal.Parse(dmsArr[1]) / 60;
@@ -881,6 +881,7 @@ namespace AlsaNix.Parsing
                 // moves away from zero. For example, "x-73 30 0" gives -(73 + 0.5) = -73.5, not
                 // -72.5.
                 read.gpsX = (dmsTest < decimal.Zero)? (decimal.Zero - (decimal.Negate(dmsTest) + minutesAndSeconds)) : (dmsTest + minutesAndSeconds);
+                if (char.ToUpper(readNode[FIELD_LONGITUDE_DMS].InnerText[0]) == 'W') read.gpsX = -Math.Abs(read.gpsX);
 
                 dmsArr = readNode[FIELD_LATITUDE_DMS].InnerText.Substring(1).Split(' ');
                 dmsTest = decimal.Parse(dmsArr[0]);
@@ -888,6 +889,7 @@ namespace AlsaNix.Parsing
                 seconds = decimal.Parse(dmsArr[2]) / 3600;
                 minutesAndSeconds = minutes + seconds;
                 read.gpsY = (dmsTest < decimal.Zero)? (decimal.Zero - (decimal.Negate(dmsTest) + minutesAndSeconds)) : (dmsTest + minutesAndSeconds);
+                if (char.ToUpper(readNode[FIELD_LATITUDE_DMS].InnerText[0]) == 'S') read.gpsY = -Math.Abs(read.gpsY);
             }
             else
             {
@@ -990,7 +992,7 @@ namespace AlsaNix.Parsing
             {
                 attachments.Add(new AlsaNix.Data.Genetec.VehicleHitReadAttachmentInfo("VEHICLE_HIT_PLATE_IMAGE", readNode[FIELD_LPRIMAGE].InnerText));
             }
-            if (!string.IsNullOrEmpty(readNode[FIELD_CONTEXT_IMAGE].InnerText))
+            if (readNode[FIELD_CONTEXT_IMAGE] != null && !string.IsNullOrEmpty(readNode[FIELD_CONTEXT_IMAGE].InnerText))
             {
                 attachments.Add(new AlsaNix.Data.Genetec.VehicleHitReadAttachmentInfo("VEHICLE_HIT_CONTEXT_IMAGE", readNode[FIELD_CONTEXT_IMAGE].InnerText));
             }

@@ -696,7 +696,7 @@ namespace AlsaNix.Parsing
             }
             else if (node1[FIELD_LATITUDE_DMS] != null && node1[FIELD_LONGITUDE_DMS] != null)
             {
-                //Given latitude and longitude in DMS 'W77.5 36 48' Save in Decimal
+                //Given latitude and longitude in DMS 'W77.5 36 48' Save in Decimal, negative for W and S
                 decimal x_deg = 0;
                 decimal x_min = 0;
                 decimal x_sec = 0;
@@ -706,6 +706,7 @@ namespace AlsaNix.Parsing
                 x_min = decimal.Parse(longitude[1]) / 60;
                 x_sec = decimal.Parse(longitude[2]) / 3600;
                 read.gpsX = x_deg < 0 ? 0 - ((x_deg *= -1) + x_min + x_sec) : x_deg + x_min + x_sec;
+                if (char.ToUpper(node1[FIELD_LONGITUDE_DMS].InnerText[0]) == 'W') read.gpsX = -Math.Abs(read.gpsX);
 
                 decimal y_deg = 0;
                 decimal y_min = 0;
@@ -715,6 +716,7 @@ namespace AlsaNix.Parsing
                 y_min = decimal.Parse(latitude[1]) / 60;
                 y_sec = decimal.Parse(latitude[2]) / 3600;
                 read.gpsY = y_deg < 0 ? 0 - ((y_deg *= -1) + y_min + y_sec) : y_deg + y_min + y_sec;
+                if (char.ToUpper(node1[FIELD_LATITUDE_DMS].InnerText[0]) == 'S') read.gpsY = -Math.Abs(read.gpsY);
             }
             else
             {
@@ -797,7 +799,7 @@ namespace AlsaNix.Parsing
             List<VehicleHitReadAttachmentInfo> attachments = new List<VehicleHitReadAttachmentInfo>();
             if (!String.IsNullOrEmpty(node1[FIELD_LPRIMAGE].InnerText))
                 attachments.Add(new VehicleHitReadAttachmentInfo("VEHICLE_HIT_PLATE_IMAGE", node1[FIELD_LPRIMAGE].InnerText));
-            if (!String.IsNullOrEmpty(node1[FIELD_CONTEXT_IMAGE].InnerText))
+            if (node1[FIELD_CONTEXT_IMAGE] != null && !String.IsNullOrEmpty(node1[FIELD_CONTEXT_IMAGE].InnerText))
                 attachments.Add(new VehicleHitReadAttachmentInfo("VEHICLE_HIT_CONTEXT_IMAGE", node1[FIELD_CONTEXT_IMAGE].InnerText));
             read.attachments = attachments.ToArray();
                         

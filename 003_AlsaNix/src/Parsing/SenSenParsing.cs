@@ -32,10 +32,10 @@ namespace AlsaNix.Parsing
 
                 // Upper-casing the name lets "read." and "Read." match as well; "READ.x.xml" goes
                 // to ParseRead.
-                if (file.Name.ToUpper().StartsWith("READ."))
+                if (file.Name.ToUpperInvariant().StartsWith("READ."))
                     return ParseRead(file);
 
-                if (file.Name.ToUpper().StartsWith("HIT."))
+                if (file.Name.ToUpperInvariant().StartsWith("HIT."))
                     return ParseHit(file);
 
                 SOLRAZOError.Throw("Unsupported file name: " + file.FullName + ", invalid prefix");
@@ -105,8 +105,8 @@ namespace AlsaNix.Parsing
             {
                 read.enforcement_gps = new ApiSenSenGPSPoint
                 {
-                    latitude = double.Parse(ReadXmlString(xml, "Latitude")),
-                    longitude = double.Parse(ReadXmlString(xml, "Longitude"))
+                    latitude = double.Parse(ReadXmlString(xml, "Latitude"), CultureInfo.InvariantCulture),
+                    longitude = double.Parse(ReadXmlString(xml, "Longitude"), CultureInfo.InvariantCulture)
                 };
             }
 
@@ -117,8 +117,8 @@ namespace AlsaNix.Parsing
             {
                 read.plate_gps = new ApiSenSenGPSPoint
                 {
-                    latitude = double.Parse(ReadXmlString(xml, "PlateLatitude")),
-                    longitude = double.Parse(ReadXmlString(xml, "PlateLongitude"))
+                    latitude = double.Parse(ReadXmlString(xml, "PlateLatitude"), CultureInfo.InvariantCulture),
+                    longitude = double.Parse(ReadXmlString(xml, "PlateLongitude"), CultureInfo.InvariantCulture)
                 };
             }
 
@@ -147,8 +147,8 @@ namespace AlsaNix.Parsing
                             {
                                 gps_list.Add(new ApiSenSenGPSPoint
                                 {
-                                    latitude = double.Parse(values[0]),
-                                    longitude = double.Parse(values[1])
+                                    latitude = double.Parse(values[0], CultureInfo.InvariantCulture),
+                                    longitude = double.Parse(values[1], CultureInfo.InvariantCulture)
                                 });
                             }
                         }

@@ -318,10 +318,12 @@ namespace AlsaNix.Threads
 
 		/// <summary>
 		/// Writes each zone's file from scratch, keeping only items whose zoneCode matches exactly.
-		/// Items for zones not in the list are dropped.
+		/// Items for zones not in the list are dropped. A file that cannot be written is skipped, and
+		/// the full sync then fails, so it runs again.
 		/// </summary>
 		private void ProcessVehicleItemInitialize(string[] zones, ApiVehicleItem[] items)
 		{
+			bool failed = false;
 			foreach (var zone in zones)
 			{
 				var file = MainService.export_dir + zone + ".txt";
@@ -372,16 +374,20 @@ namespace AlsaNix.Threads
 				catch (IOException ex)
 				{
 					SOLRAZOError.Throw("Error Accessing file, skipping "+file, ex);
+					failed = true;
 				}
 				catch (UnauthorizedAccessException ex)
 				{
 					SOLRAZOError.Throw("Error Accessing file, skipping " + file, ex);
+					failed = true;
 				}
 				catch (Exception ex)
 				{
 					throw ex;
 				}
 			}
+			if (failed)
+				throw new IOException("Not every zone file was written");
 		}
 
 		/// <summary>
@@ -481,31 +487,39 @@ namespace AlsaNix.Threads
 						// the zone, state and plate is removed.
 						if (zoneCodePrefix == "DC" || zoneCodePrefix == "PL" || zoneCodePrefix == "PT")
 						{
-							// A line is kept unless it matches the prefix and also ends with the
-							// permit number. Example: "Z;S;ABC;...;12" is removed for permit "12",
-							// but so is "...;112" because of the suffix match.
-							lines = File.ReadLines(fileInfo.FullName).Where(l => !l.StartsWith(string.Format("{0};{1};{2}", item.zoneCode, item.stateCode, item.plateNumber)) || !l.EndsWith(item.permitNumber)).ToArray();
+							// A line is kept unless it matches the prefix and also has the same
+							// permit number as its sixth field, which a warning line lacks. Example:
+							// "Z;S;ABC;...;12" is removed for permit "12", but "...;112" is kept.
+							lines = File.ReadLines(fileInfo.FullName).Where(l => !l.StartsWith(string.Format("{0};{1};{2};", item.zoneCode, item.stateCode, item.plateNumber)) || (l.Split(';').ElementAtOrDefault(5) ?? "") != (item.permitNumber ?? "")).ToArray();
 						}
 						else
 						{
-							lines = File.ReadLines(fileInfo.FullName).Where(l => !l.StartsWith(string.Format("{0};{1};{2}", item.zoneCode, item.stateCode, item.plateNumber))).ToArray();
+							lines = File.ReadLines(fileInfo.FullName).Where(l => !l.StartsWith(string.Format("{0};{1};{2};", item.zoneCode, item.stateCode, item.plateNumber))).ToArray();
 						}
 
 						// The filtered copy goes to a temp file first, so the export file is never
 						// left half-written.
-						File.WriteAllLines(tempfilepath, lines);
-
-						File.Delete(fileInfo.FullName);
-						// Waits up to about 1.1 seconds, in 100 ms steps, for the delete to take
-						// effect; File.Move throws if the target still exists.
-						for (int i = 0; i <= 10; i++)
+						try
 						{
-							if (!File.Exists(fileInfo.FullName))
-								break;
-							System.Threading.Thread.Sleep(100);
-						}
+							File.WriteAllLines(tempfilepath, lines);
 
-						File.Move(tempfilepath, fileInfo.FullName);
+							File.Delete(fileInfo.FullName);
+							// Waits up to about 1.1 seconds, in 100 ms steps, for the delete to take
+							// effect; File.Move throws if the target still exists.
+							for (int i = 0; i <= 10; i++)
+							{
+								if (!File.Exists(fileInfo.FullName))
+									break;
+								System.Threading.Thread.Sleep(100);
+							}
+
+							File.Move(tempfilepath, fileInfo.FullName);
+						}
+						finally
+						{
+							// Nothing is left behind in the temp folder, even when the move fails.
+							File.Delete(tempfilepath);
+						}
 						fileInfo.IsReadOnly = false;
 					}
 					else
@@ -585,24 +599,32 @@ namespace AlsaNix.Threads
 					var zoneCodePrefix = item.zoneCode.Substring(0, 2);
 					if (zoneCodePrefix == "DC" || zoneCodePrefix == "PL" || zoneCodePrefix == "PT")
 					{
-						lines = File.ReadLines(fileInfo.FullName).Where(l => !l.StartsWith(string.Format("{0};{1};{2}", item.zoneCode, item.stateCode, item.plateNumber)) || !l.EndsWith(item.permitNumber)).ToArray();
+						lines = File.ReadLines(fileInfo.FullName).Where(l => !l.StartsWith(string.Format("{0};{1};{2};", item.zoneCode, item.stateCode, item.plateNumber)) || (l.Split(';').ElementAtOrDefault(5) ?? "") != (item.permitNumber ?? "")).ToArray();
 					}
 					else
 					{
-						lines = File.ReadLines(fileInfo.FullName).Where(l => !l.StartsWith(string.Format("{0};{1};{2}", item.zoneCode, item.stateCode, item.plateNumber))).ToArray();
+						lines = File.ReadLines(fileInfo.FullName).Where(l => !l.StartsWith(string.Format("{0};{1};{2};", item.zoneCode, item.stateCode, item.plateNumber))).ToArray();
 					}
 
-					File.WriteAllLines(tempfilepath, lines);
-
-					File.Delete(fileInfo.FullName);
-					for (int i = 0; i <= 10; i++)
+					try
 					{
-						if (!File.Exists(fileInfo.FullName))
-							break;
-						System.Threading.Thread.Sleep(100);
-					}
+						File.WriteAllLines(tempfilepath, lines);
 
-					File.Move(tempfilepath, fileInfo.FullName);
+						File.Delete(fileInfo.FullName);
+						for (int i = 0; i <= 10; i++)
+						{
+							if (!File.Exists(fileInfo.FullName))
+								break;
+							System.Threading.Thread.Sleep(100);
+						}
+
+						File.Move(tempfilepath, fileInfo.FullName);
+					}
+					finally
+					{
+						// Nothing is left behind in the temp folder, even when the move fails.
+						File.Delete(tempfilepath);
+					}
 					fileInfo.IsReadOnly = false;
 				}
 				else

@@ -68,18 +68,26 @@ namespace AlsaNix.Threads
 				DirectoryInfo dirInfo = new DirectoryInfo(MainService.hits_reads_directory);
 
 				//perform a one off return and run any files that have not been processed
-				foreach (FileInfo file in dirInfo.GetFiles())
+				try
 				{
-					// GetFiles returns only files, so this check always passes.
-					if (!Directory.Exists(file.FullName))
+					foreach (FileInfo file in dirInfo.GetFiles())
 					{
-						// Skips files accessed in the last two seconds, which are likely still
-						// being written.
-						if (file.LastAccessTime < DateTime.Now.AddSeconds(-2))
+						// GetFiles returns only files, so this check always passes.
+						if (!Directory.Exists(file.FullName))
 						{
-							ProcessFile(file);
+							// Skips files written in the last two seconds, which are likely still
+							// being written.
+							if (file.LastWriteTime < DateTime.Now.AddSeconds(-2))
+							{
+								ProcessFile(file);
+							}
 						}
 					}
+				}
+				catch (Exception ex)
+				{
+					// A failed first pass leaves the rest to the passes below.
+					SOLRAZOError.Throw("Error running upload worker thread", ex);
 				}
 
 				while (!AppInfo.ShuttingDown)
@@ -90,7 +98,7 @@ namespace AlsaNix.Threads
 						{
 							if (!Directory.Exists(file.FullName))
 							{
-								if (file.LastAccessTime < DateTime.Now.AddSeconds(-2))
+								if (file.LastWriteTime < DateTime.Now.AddSeconds(-2))
 								{
 									ProcessFile(file);
 								}
@@ -225,10 +233,9 @@ namespace AlsaNix.Threads
 								++idx;
 							}
 						}
-						// The time prefix keeps files of the same name apart, but two with the
-						// same name in the same second collide and MoveTo throws.
+						// The time prefix, to the millisecond, keeps files of the same name apart.
 						string newdir = MainService.hits_reads_backup_directory + DateTime.Now.ToString("yyyy-MM-dd") + "\\";
-						string newfilename = DateTime.Now.ToString("HHmmss_") + info.Name;
+						string newfilename = DateTime.Now.ToString("HHmmssfff_") + info.Name;
 						Directory.CreateDirectory(newdir);
 						info.MoveTo(newdir + newfilename);
 					}
@@ -237,7 +244,7 @@ namespace AlsaNix.Threads
 						// In Genetec mode an unparsed file goes to backup, not error; SenSen sends
 						// it to error.
 						string newdir = MainService.hits_reads_backup_directory + DateTime.Now.ToString("yyyy-MM-dd") + "\\";
-						string newfilename = DateTime.Now.ToString("HHmmss_") + info.Name;
+						string newfilename = DateTime.Now.ToString("HHmmssfff_") + info.Name;
 						Directory.CreateDirectory(newdir);
 						info.MoveTo(newdir + newfilename);
 					}
@@ -263,14 +270,14 @@ namespace AlsaNix.Threads
 						}
 
 						string newdir = MainService.hits_reads_backup_directory + DateTime.Now.ToString("yyyy-MM-dd") + "\\";
-						string newfilename = DateTime.Now.ToString("HHmmss_") + info.Name;
+						string newfilename = DateTime.Now.ToString("HHmmssfff_") + info.Name;
 						Directory.CreateDirectory(newdir);
 						info.MoveTo(newdir + newfilename);
 					}
 					else
 					{
 						string newdir = MainService.hits_reads_error_directory + DateTime.Now.ToString("yyyy-MM-dd") + "\\";
-						string newfilename = DateTime.Now.ToString("HHmmss_") + info.Name;
+						string newfilename = DateTime.Now.ToString("HHmmssfff_") + info.Name;
 						Directory.CreateDirectory(newdir);
 						info.MoveTo(newdir + newfilename);
 					}
@@ -281,7 +288,7 @@ namespace AlsaNix.Threads
 
 				SOLRAZOError.Throw("Error uploading record", ex);
 				string newdir = MainService.hits_reads_error_directory + DateTime.Now.ToString("yyyy-MM-dd") + "\\";
-				string newfilename = DateTime.Now.ToString("HHmmss_") + info.Name;
+				string newfilename = DateTime.Now.ToString("HHmmssfff_") + info.Name;
 				Directory.CreateDirectory(newdir);
 				// If this move throws, the exception leaves the method, and the per-pass catch
 				// pauses 30 seconds.

@@ -22,12 +22,12 @@ namespace AlsaNix.WebService
             var debug_behaviors = service_host.Description.Behaviors.FindAll<ServiceDebugBehavior>();
             if (debug_behaviors.Count > 0)
             {
-                debug_behaviors[0].IncludeExceptionDetailInFaults = true;
+                debug_behaviors[0].IncludeExceptionDetailInFaults = false;
             }
             else
             {
                 var debug = new ServiceDebugBehavior();
-                debug.IncludeExceptionDetailInFaults = true;
+                debug.IncludeExceptionDetailInFaults = false;
                 service_host.Description.Behaviors.Add(debug);
             }
         }
