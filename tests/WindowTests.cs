@@ -118,6 +118,8 @@ namespace Tests
             DownloadThread.last_sync = new DateTime(2026, 3, 4, 5, 6, 0);
             DownloadThread.last_full_sync = null;
             var status = new AlsaNix.WebService.LPRSync();
+            DateTime written = new DateTime(2026, 1, 1);
+            File.SetLastWriteTime(service.SettingsFile, written);
 
             using (var window = new Window())
             {
@@ -142,6 +144,10 @@ namespace Tests
                 Assert.Equal(15m, window.Get(() => window.Find<SpinEdit>("speOccupancyToSend").EditValue));
                 Assert.True(window.Get(() => window.Find<CheckEdit>("chkProcessOccupancy").Checked));
                 Assert.Equal(TimeSpan.Zero, window.Get(() => window.Find<TimeEdit>("tmeStartSleep").Time.TimeOfDay));
+
+                // What the window loaded is not sent back.
+                Thread.Sleep(2000);
+                Assert.Equal(written, File.GetLastWriteTime(service.SettingsFile));
             }
         }
 
@@ -214,7 +220,7 @@ namespace Tests
                     {
                         window.Find<ComboBoxEdit>("cboLPRMode").EditValue = "SENSEN";
                         window.Find<TextEdit>("txtServerURL").EditValue = "http://localhost:14299/LPR";
-                        window.Find<TextEdit>("txtApiKey").EditValue = "another-key";
+                        window.Find<TextEdit>("txtApiKey").EditValue = null;
                         window.Find<TextEdit>("txtHitsDir").EditValue = hits;
                         window.Find<TextEdit>("txtScoffDir").EditValue = export;
                         window.Find<CheckEdit>("chkProcessReads").Checked = false;
@@ -225,23 +231,20 @@ namespace Tests
                         window.Find<SpinEdit>("speOccupancyToSend").EditValue = 20m;
                         window.Find<TimeEdit>("tmeStartSleep").EditValue = new DateTime(2017, 1, 3, 22, 15, 0);
                         window.Find<TimeEdit>("tmeEndSleep").EditValue = new DateTime(2017, 1, 3, 4, 45, 0);
-                        window.Find<TextEdit>("txtIgnoreCamera").EditValue = "CAM-1;CAM-2";
+                        window.Find<TextEdit>("txtIgnoreCamera").EditValue = "CAM#1;CAM+2";
                     });
 
                     var expected = new[]
                     {
-                        ("lpr_mode", "SENSEN"), ("lorleno_server_url", "http://localhost:14299/LPR"), ("lorleno_server_api_key", "another-key"),
+                        ("lpr_mode", "SENSEN"), ("lorleno_server_url", "http://localhost:14299/LPR"), ("lorleno_server_api_key", ""),
                         ("hits_reads_directory", hits), ("export_directory", export), ("process_reads", "False"), ("process_read_images", "False"),
                         ("process_hits", "False"), ("process_occupancy", "False"), ("purge_days", "9"), ("num_occupancies_to_send", "20"),
-                        ("sleep_start_time", "22:15"), ("sleep_end_time", "04:45"), ("ignore_camera", "CAM-1;CAM-2")
+                        ("sleep_start_time", "22:15"), ("sleep_end_time", "04:45"), ("ignore_camera", "CAM#1;CAM+2")
                     };
                     foreach (var (name, value) in expected)
                         Assert.True(TestSupport.WaitFor(() => new AppSettings(new FileInfo(service.SettingsFile)).GetSetting(name, "") == value), name);
                     Assert.Equal(20, MainService.num_occupancies_to_send);
                     Assert.False(MainService.process_occupancy);
-                    // The first refresh's handlers post the values again; let them land before the
-                    // settings are put back.
-                    Thread.Sleep(2000);
                 }
                 finally
                 {
@@ -263,20 +266,9 @@ namespace Tests
             {
                 IntPtr window = IntPtr.Zero;
                 Assert.True(TestSupport.WaitFor(() => (window = X11.FindWindow("LORLENO LPR Sync Status")) != IntPtr.Zero, 30), "no window");
-                // As a person would, close it once it has loaded and sent back what it loaded (each
-                // of those calls rewrites settings.config). Under Mono, Environment.Exit can hang
-                // while its other threads wait on the window's lock.
-                DateTime written = DateTime.MinValue, quiet_since = DateTime.Now;
-                TestSupport.WaitFor(() =>
-                {
-                    DateTime now = File.GetLastWriteTime(service.SettingsFile);
-                    if (now != written)
-                    {
-                        written = now;
-                        quiet_since = DateTime.Now;
-                    }
-                    return DateTime.Now - quiet_since > TimeSpan.FromSeconds(3);
-                }, 60);
+                // As a person would, close it once it has loaded. Under Mono, Environment.Exit can
+                // hang while its other threads wait on the window's lock.
+                Thread.Sleep(3000);
                 X11.Close(window);
                 Assert.True(child.WaitForExit(20000), "still running");
                 Assert.Equal(1, child.ExitCode);

@@ -25,6 +25,7 @@ namespace LORLENO_LPR_Status
         private delegate void SetLabelTextCallback(System.Windows.Forms.Label label, String text);
         private delegate void SetEditValueCallback(BaseEdit baseEdit, Object value);
         private delegate void SetComboValuesCallback(System.Windows.Forms.ComboBox comboEdit, Object[] values);
+        private delegate void PopulateChartCallback(List<LPRFileInfo> file_statuses);
 
         /// <summary>
         /// The refresh thread and every setting-update thread take this lock, so their calls to the
@@ -33,8 +34,8 @@ namespace LORLENO_LPR_Status
         private static Object lock_mechanism = new Object();
 
         /// <summary>
-        /// True only while the refresh thread holds the lock; the setting handlers read it under
-        /// the same lock before posting a change.
+        /// True only while the refresh thread loads the settings into the editors; the setting
+        /// handlers read it when a value changes, so a loaded value is not posted back.
         /// </summary>
         private bool updating = false;
 
@@ -42,7 +43,7 @@ namespace LORLENO_LPR_Status
         {
             InitializeComponent();
 
-            RefreshData();
+            Load += delegate { RefreshData(); };
         }
 
         /// <summary>
@@ -124,7 +125,7 @@ namespace LORLENO_LPR_Status
         /// </summary>
         private void RefreshData()
         {
-            // Runs on its own thread so the HTTP calls never block the window; the constructor
+            // Runs on its own thread so the HTTP calls never block the window; loading the window
             // calls this too, so the form appears before any data arrives.
             Thread thread = new Thread(delegate ()
             {
@@ -133,8 +134,6 @@ namespace LORLENO_LPR_Status
                     // Disabled for the whole refresh so a second click cannot queue another
                     // refresh behind the lock.
                     EnableButton(btnRefresh, false);
-
-                    this.updating = true;
 
                     this.ChangeLabelText(lblServiceResult, "Connecting...");
 
@@ -198,6 +197,7 @@ namespace LORLENO_LPR_Status
                         // ignored, and a null array leaves every field as it was.
                         Setting[] settings = MakeAPICall<Setting[]>("GetSettings");
 
+                        this.updating = true;
                         if (settings != null)
                         {
                             foreach (Setting setting in settings)
@@ -299,11 +299,12 @@ namespace LORLENO_LPR_Status
                     url.Append("?");
 
                     // For example, { "setting", "lpr_mode", "value", "SENSEN" } becomes
-                    // "?setting=lpr_mode&value=SENSEN". An empty array adds only "?". An odd
+                    // "?setting=lpr_mode&value=SENSEN"; each value is URL-encoded, so "A&B" is
+                    // sent as "A%26B". An empty array adds only "?". An odd
                     // length indexes past the end, which the catch turns into default(T).
                     for (int i = 0; i < paramaters.Length; i = i + 2)
                     {
-                        url.Append(paramaters[i] + "=" + paramaters[i + 1]);
+                        url.Append(paramaters[i] + "=" + Uri.EscapeDataString(paramaters[i + 1]));
 
                         if (i + 2 < paramaters.Length)
                         {
@@ -343,8 +344,9 @@ namespace LORLENO_LPR_Status
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                SOLRAZOError.Throw("Error calling " + method + " on the LPR Sync service", ex);
             }
 
             return deserialized_object;
@@ -356,6 +358,13 @@ namespace LORLENO_LPR_Status
         /// </summary>
         private void populateChart(List<LPRFileInfo> file_statuses)
         {
+            if (chrtFileStatuses.InvokeRequired)
+            {
+                PopulateChartCallback d = new PopulateChartCallback(populateChart);
+                chrtFileStatuses.Invoke(d, new Object[] { file_statuses });
+                return;
+            }
+
             List<SeriesPoint> points = new List<SeriesPoint>();
 
             if (file_statuses != null)
@@ -415,19 +424,21 @@ namespace LORLENO_LPR_Status
         private void cboLPRMode_EditValueChanged(object sender, EventArgs e)
         {
             // Every setting handler follows this pattern: a new thread waits for the lock and then
-            // posts one "UpdateSetting" call with the control's current value.
+            // posts one "UpdateSetting" call with the control's current value. No thread is
+            // started for a value that the refresh is loading.
             Thread thread = new Thread(delegate ()
             {
                 lock (lock_mechanism)
                 {
                     if (!this.updating)
                     {
-                        MakeAPICall<bool>("UpdateSetting", new string[4] { "setting", "lpr_mode", "value", cboLPRMode.EditValue.ToString() });
+                        MakeAPICall<bool>("UpdateSetting", new string[4] { "setting", "lpr_mode", "value", Convert.ToString(cboLPRMode.EditValue) });
                     }
                 }
             });
 
-            thread.Start();
+            if (!this.updating)
+                thread.Start();
         }
 
         private void txtServerURL_EditValueChanged(object sender, EventArgs e)
@@ -438,12 +449,13 @@ namespace LORLENO_LPR_Status
                 {
                     if (!this.updating)
                     {
-                        MakeAPICall<bool>("UpdateSetting", new string[4] { "setting", "lorleno_server_url", "value", txtServerURL.EditValue.ToString() });
+                        MakeAPICall<bool>("UpdateSetting", new string[4] { "setting", "lorleno_server_url", "value", Convert.ToString(txtServerURL.EditValue) });
                     }
                 }
             });
 
-            thread.Start();
+            if (!this.updating)
+                thread.Start();
         }
 
         private void txtApiKey_EditValueChanged(object sender, EventArgs e)
@@ -454,12 +466,13 @@ namespace LORLENO_LPR_Status
                 {
                     if (!this.updating)
                     {
-                        MakeAPICall<bool>("UpdateSetting", new string[4] { "setting", "lorleno_server_api_key", "value", txtApiKey.EditValue.ToString() });
+                        MakeAPICall<bool>("UpdateSetting", new string[4] { "setting", "lorleno_server_api_key", "value", Convert.ToString(txtApiKey.EditValue) });
                     }
                 }
             });
 
-            thread.Start();
+            if (!this.updating)
+                thread.Start();
         }
 
         private void txtHitsDir_EditValueChanged(object sender, EventArgs e)
@@ -470,12 +483,13 @@ namespace LORLENO_LPR_Status
                 {
                     if (!this.updating)
                     {
-                        MakeAPICall<bool>("UpdateSetting", new string[4] { "setting", "hits_reads_directory", "value", txtHitsDir.EditValue.ToString() });
+                        MakeAPICall<bool>("UpdateSetting", new string[4] { "setting", "hits_reads_directory", "value", Convert.ToString(txtHitsDir.EditValue) });
                     }
                 }
             });
 
-            thread.Start();
+            if (!this.updating)
+                thread.Start();
         }
 
         private void txtScoffDir_EditValueChanged(object sender, EventArgs e)
@@ -486,12 +500,13 @@ namespace LORLENO_LPR_Status
                 {
                     if (!this.updating)
                     {
-                        MakeAPICall<bool>("UpdateSetting", new string[4] { "setting", "export_directory", "value", txtScoffDir.EditValue.ToString() });
+                        MakeAPICall<bool>("UpdateSetting", new string[4] { "setting", "export_directory", "value", Convert.ToString(txtScoffDir.EditValue) });
                     }
                 }
             });
 
-            thread.Start();
+            if (!this.updating)
+                thread.Start();
         }
 
         private void tmeStartSleep_EditValueChanged(object sender, EventArgs e)
@@ -508,7 +523,8 @@ namespace LORLENO_LPR_Status
                 }
             });
 
-            thread.Start();
+            if (!this.updating)
+                thread.Start();
         }
 
         private void tmeEndSleep_EditValueChanged(object sender, EventArgs e)
@@ -524,7 +540,8 @@ namespace LORLENO_LPR_Status
                 }
             });
 
-            thread.Start();
+            if (!this.updating)
+                thread.Start();
         }
 
         private void Main_FormClosed(object sender, FormClosedEventArgs e)
@@ -549,7 +566,8 @@ namespace LORLENO_LPR_Status
                 }
             });
 
-            thread.Start();
+            if (!this.updating)
+                thread.Start();
         }
 
         private void chkProcessReadImages_CheckedChanged(object sender, EventArgs e)
@@ -565,7 +583,8 @@ namespace LORLENO_LPR_Status
                 }
             });
 
-            thread.Start();
+            if (!this.updating)
+                thread.Start();
         }
 
         private void chkProcessHits_CheckedChanged(object sender, EventArgs e)
@@ -581,7 +600,8 @@ namespace LORLENO_LPR_Status
                 }
             });
 
-            thread.Start();
+            if (!this.updating)
+                thread.Start();
         }
 
         private void speRetainData_CheckedChanged(object sender, EventArgs e)
@@ -599,7 +619,8 @@ namespace LORLENO_LPR_Status
                 }
             });
 
-            thread.Start();
+            if (!this.updating)
+                thread.Start();
         }
 
         private void chkProcessOccupancy_CheckedChanged(object sender, EventArgs e)
@@ -615,7 +636,8 @@ namespace LORLENO_LPR_Status
                 }
             });
 
-            thread.Start();
+            if (!this.updating)
+                thread.Start();
         }
 
         private void speOccupancyToSend_CheckedChanged(object sender, EventArgs e)
@@ -631,7 +653,8 @@ namespace LORLENO_LPR_Status
                 }
             });
 
-            thread.Start();
+            if (!this.updating)
+                thread.Start();
         }
 
         private void txtIgnoreCamera_EditValueChanged(object sender, EventArgs e)
@@ -642,12 +665,13 @@ namespace LORLENO_LPR_Status
                 {
                     if (!this.updating)
                     {
-                        MakeAPICall<bool>("UpdateSetting", new string[4] { "setting", "ignore_camera", "value", txtIgnoreCamera.EditValue.ToString() });
+                        MakeAPICall<bool>("UpdateSetting", new string[4] { "setting", "ignore_camera", "value", Convert.ToString(txtIgnoreCamera.EditValue) });
                     }
                 }
             });
 
-            thread.Start();
+            if (!this.updating)
+                thread.Start();
         }
     }
 }
