@@ -339,8 +339,10 @@ namespace LORLENO_LPR_Status
 
                         JavaScriptSerializer jsonSerializer = new JavaScriptSerializer();
                         // JavaScriptSerializer turns JSON dates into UTC DateTime values, which is
-                        // why RefreshData calls ToLocalTime.
-                        deserialized_object = jsonSerializer.Deserialize<T>(json_data);
+                        // why RefreshData calls ToLocalTime. A bare null stays default(T): Mono's
+                        // serializer throws on it, where .NET's reads it as null.
+                        if (json_data != "null")
+                            deserialized_object = jsonSerializer.Deserialize<T>(json_data);
                     }
                 }
             }
