@@ -32,7 +32,7 @@ namespace AlsaNix.Parsing
 
         protected const string FIELD_OCCUPANCIES = "ParkingOccupancies";
         protected const string FIELD_OCCUPANCY = "Occupancy";
-        protected const string FIELD_FIELD_OCCUPANCYZONENAME = "ParkingZoneName";
+        protected const string FIELD_OCCUPANCYZONENAME = "ParkingZoneName";
         protected const string FIELD_ZONEID = "ParkingZoneId";
         protected const string FIELD_CAPACITY = "Capacity";
         protected const string FIELD_VEHICLES = "Vehicles";
@@ -69,7 +69,7 @@ namespace AlsaNix.Parsing
 
         private const string FIELD_VEHICLE = "Vehicle";
         private const string FIELD_ZONE_NAME = "ZoneName";
-        private const string FIELD_ORIGINAL = "FirstRead";
+        private const string FIELD_FIRST_READ = "FirstRead";
         private const string FIELD_LAST_READ = "LastRead";
 
         private const string FIELD_NAME = "Name";
@@ -355,7 +355,7 @@ namespace AlsaNix.Parsing
             {
                 throw new System.Exception("Zone Name not present");
             }
-            if (!(record.Fields.ContainsKey(FIELD_ORIGINAL) || HasValue(record, FIELD_ORIGINAL)))
+            if (!(record.Fields.ContainsKey(FIELD_FIRST_READ) || HasValue(record, FIELD_FIRST_READ)))
             {
                 throw new System.Exception("First Read field not present");
             }
@@ -406,7 +406,7 @@ namespace AlsaNix.Parsing
 
                 hit.reads = new AlsaNix.Data.Genetec.VehicleHitReadInfo[]
                 {
-                        ParseReadFromXML((string)record.Fields[FIELD_ORIGINAL], parkingLot),
+                        ParseReadFromXML((string)record.Fields[FIELD_FIRST_READ], parkingLot),
                         ParseReadFromXML((string)record.Fields[FIELD_LAST_READ], parkingLot)
                 };
                 foreach (VehicleHitReadInfo read in hit.reads)
@@ -674,8 +674,7 @@ namespace AlsaNix.Parsing
                 // The offset in the timestamp is honoured, and the value is converted to the
                 // server's local time. For example, "2020-03-04T13:05:09Z" on a UTC-5 server gives
                 // 08:05:09.
-                System.DateTime tUtc = System.DateTimeOffset.Parse((string)record.Fields[FIELD_TIMESTAMPUTC]).LocalDateTime;
-	            hit.hitDate = tUtc;
+                hit.hitDate = System.DateTimeOffset.Parse((string)record.Fields[FIELD_TIMESTAMPUTC]).LocalDateTime;
 
                 // The empty-string check above guarantees this key exists, but not that the value
                 // is non-empty.
@@ -867,28 +866,28 @@ namespace AlsaNix.Parsing
                 decimal minutesAndSeconds;
                 decimal minutes;
                 decimal seconds;
-                decimal dmsTest;
+                decimal degrees;
                 // The first character of each DMS string is its hemisphere letter; W and S make
                 // the value negative. The rest must be exactly "deg min sec", split on single
                 // spaces; otherwise Parse or the index throws. For example, "N45 30 36" gives
                 // 45 + 30/60 + 36/3600 = 45.51, and "S45 30 36" gives -45.51.
                 string[] dmsArr = readNode[FIELD_LONGITUDE_DMS].InnerText.Substring(1).Split(' ');
-                dmsTest = decimal.Parse(dmsArr[0]);
+                degrees = decimal.Parse(dmsArr[0]);
                 minutes = decimal.Parse(dmsArr[1]) / 60;
                 seconds = decimal.Parse(dmsArr[2]) / 3600;
                 minutesAndSeconds = minutes + seconds;
                 // For negative degrees the minutes and seconds are subtracted, so the fraction
                 // moves away from zero. For example, "x-73 30 0" gives -(73 + 0.5) = -73.5, not
                 // -72.5.
-                read.gpsX = (dmsTest < decimal.Zero)? (decimal.Zero - (decimal.Negate(dmsTest) + minutesAndSeconds)) : (dmsTest + minutesAndSeconds);
+                read.gpsX = (degrees < decimal.Zero)? (decimal.Zero - (decimal.Negate(degrees) + minutesAndSeconds)) : (degrees + minutesAndSeconds);
                 if (char.ToUpper(readNode[FIELD_LONGITUDE_DMS].InnerText[0]) == 'W') read.gpsX = -Math.Abs(read.gpsX);
 
                 dmsArr = readNode[FIELD_LATITUDE_DMS].InnerText.Substring(1).Split(' ');
-                dmsTest = decimal.Parse(dmsArr[0]);
+                degrees = decimal.Parse(dmsArr[0]);
                 minutes = decimal.Parse(dmsArr[1]) / 60;
                 seconds = decimal.Parse(dmsArr[2]) / 3600;
                 minutesAndSeconds = minutes + seconds;
-                read.gpsY = (dmsTest < decimal.Zero)? (decimal.Zero - (decimal.Negate(dmsTest) + minutesAndSeconds)) : (dmsTest + minutesAndSeconds);
+                read.gpsY = (degrees < decimal.Zero)? (decimal.Zero - (decimal.Negate(degrees) + minutesAndSeconds)) : (degrees + minutesAndSeconds);
                 if (char.ToUpper(readNode[FIELD_LATITUDE_DMS].InnerText[0]) == 'S') read.gpsY = -Math.Abs(read.gpsY);
             }
             else
@@ -978,11 +977,9 @@ namespace AlsaNix.Parsing
 		vehiclename = "", 
 		username = ""
 	    };
-	    string dt = readNode[FIELD_READTIMESTAMPUTC].InnerText;
 	    // Converted from the timestamp's offset to local time, the same way as the violation's
 	    // hitDate.
-	    System.DateTimeOffset tOff = System.DateTimeOffset.Parse(dt);
-	    read.readDate = tOff.LocalDateTime;
+	    read.readDate = System.DateTimeOffset.Parse(readNode[FIELD_READTIMESTAMPUTC].InnerText).LocalDateTime;
 	    read.gpsX = 0;
 	    read.gpsY = 0;
             //Read Attachments
@@ -1044,15 +1041,15 @@ namespace AlsaNix.Parsing
                 XmlDocument xDoc = new XmlDocument();
                 xDoc.LoadXml(data);
 
-                foreach (XmlNode nodes in xDoc.FirstChild.ChildNodes)
+                foreach (XmlNode occupancyNode in xDoc.FirstChild.ChildNodes)
                 {
                     Occupancy occupancy = new Occupancy();
 
-                    foreach (XmlNode childNode in nodes.ChildNodes)
+                    foreach (XmlNode childNode in occupancyNode.ChildNodes)
                     {
                         switch (childNode.Name)
                         {
-                            case FIELD_FIELD_OCCUPANCYZONENAME:
+                            case FIELD_OCCUPANCYZONENAME:
                                 occupancy.Name = childNode.InnerXml;
                                 break;
                             case FIELD_CAPACITY:

@@ -63,7 +63,7 @@ namespace AlsaNix.Parsing
 
         //Overtime Hit Specific Fields
         private const string FIELD_ZONE_NAME = "ZoneName";
-        private const string FIELD_ORIGINAL = "FirstRead";
+        private const string FIELD_FIRST_READ = "FirstRead";
         private const string FIELD_LAST_READ = "LastRead";
 
         //Permit Hit Specific Fields
@@ -274,7 +274,7 @@ namespace AlsaNix.Parsing
                 throw new Exception("User Action not present");
             if (!record.Fields.ContainsKey(FIELD_ZONE_NAME) && !HasValue(record, FIELD_ZONE_NAME))
                 throw new Exception("Zone Name not present");
-            if (!record.Fields.ContainsKey(FIELD_ORIGINAL) && !HasValue(record, FIELD_ORIGINAL))
+            if (!record.Fields.ContainsKey(FIELD_FIRST_READ) && !HasValue(record, FIELD_FIRST_READ))
                 throw new Exception("First Read field not present");
             if (!record.Fields.ContainsKey(FIELD_LAST_READ) && !HasValue(record, FIELD_LAST_READ))
                 throw new Exception("Last Read field not present");
@@ -316,7 +316,7 @@ namespace AlsaNix.Parsing
 
                 hitInfo.Custom1 = (string)record.Fields[FIELD_USER_ACTION];
                 hitInfo.Custom2 = "";
-                hitInfo.reads = new VehicleHitReadInfo[] { ParseReadFromXML((string)record.Fields[FIELD_ORIGINAL], zoneName), ParseReadFromXML((string)record.Fields[FIELD_LAST_READ], zoneName) };
+                hitInfo.reads = new VehicleHitReadInfo[] { ParseReadFromXML((string)record.Fields[FIELD_FIRST_READ], zoneName), ParseReadFromXML((string)record.Fields[FIELD_LAST_READ], zoneName) };
                 
                 foreach (VehicleHitReadInfo vehicleHitReadInfo in hitInfo.reads)
                 {
@@ -573,69 +573,69 @@ namespace AlsaNix.Parsing
 
         public static VehicleHitReadInfo ParseReadFromXML(string xml, string zoneName)
         {
-            XmlDocument doc1 = new XmlDocument();
-            doc1.LoadXml("<root>" + xml + "</root>");
-            XmlNode node1 = doc1["root"][FIELD_READ];
+            XmlDocument xDoc = new XmlDocument();
+            xDoc.LoadXml("<root>" + xml + "</root>");
+            XmlNode readNode = xDoc["root"][FIELD_READ];
 
-            if (node1[FIELD_PLATE] == null || String.IsNullOrEmpty(node1[FIELD_PLATE].InnerText))
+            if (readNode[FIELD_PLATE] == null || String.IsNullOrEmpty(readNode[FIELD_PLATE].InnerText))
             {
                 throw new Exception("Invalid vehicle read: Plate not present or null");
             }
-            if (node1[FIELD_DATE] == null || String.IsNullOrEmpty(node1[FIELD_DATE].InnerText))
+            if (readNode[FIELD_DATE] == null || String.IsNullOrEmpty(readNode[FIELD_DATE].InnerText))
             {
                 throw new Exception("Invalid vehicle read: Date not present or null");
             }
-            if (node1[FIELD_TIME] == null || String.IsNullOrEmpty(node1[FIELD_TIME].InnerText))
+            if (readNode[FIELD_TIME] == null || String.IsNullOrEmpty(readNode[FIELD_TIME].InnerText))
             {
                 throw new Exception("Invalid vehicle read: Time not present or null");
             }
-            if (node1[FIELD_SHARP_NAME] == null)
+            if (readNode[FIELD_SHARP_NAME] == null)
             {
                 throw new Exception("Invalid vehicle read: SharpName not present or null");
             }
-            if (node1[FIELD_PLATE_IMAGE] == null)
+            if (readNode[FIELD_PLATE_IMAGE] == null)
             {
                 throw new Exception("Invalid vehicle read: PlateImage not present or null");
             }
-            if (node1[FIELD_CONTEXT_IMAGE] == null)
+            if (readNode[FIELD_CONTEXT_IMAGE] == null)
             {
                 throw new Exception("Invalid vehicle read: ContextImage not present or null");
             }
-            if (node1[FIELD_OVERVIEW_IMAGE] == null)
+            if (readNode[FIELD_OVERVIEW_IMAGE] == null)
             {
                 throw new Exception("Invalid vehicle read: OverviewImage not present or null");
             }
-            if (node1[FIELD_IS_HIT] == null)
+            if (readNode[FIELD_IS_HIT] == null)
             {
                 throw new Exception("Invalid vehicle read: IsHit not present or null");
             }
 
-            if (node1[FIELD_LATITUDE_DMS] == null && node1[FIELD_LATITUDE] == null)
+            if (readNode[FIELD_LATITUDE_DMS] == null && readNode[FIELD_LATITUDE] == null)
             {
                 throw new Exception("Invalid vehicle read: LatitudeDMS or Latitude must be present");
             }
 
-            if (node1[FIELD_LONGITUDE_DMS] == null && node1[FIELD_LONGITUDE] == null)
+            if (readNode[FIELD_LONGITUDE_DMS] == null && readNode[FIELD_LONGITUDE] == null)
             {
                 throw new Exception("Invalid vehicle read: LongitudeDMS or Longitude must be present");
             }
 
 
             VehicleHitReadInfo read = new VehicleHitReadInfo();
-            read.guid = node1[FIELD_VEHICLE_ID].InnerText; //Vehicle Id - will be used as guid
-            read.PlateNumber = node1[FIELD_PLATE].InnerText;
-            read.stateCode = node1[FIELD_STATE].InnerText;
-            string vehicleName = node1[FIELD_SHARP_NAME] != null ? node1[FIELD_SHARP_NAME].InnerText : null;
-            if (!String.IsNullOrEmpty(vehicleName))
+            read.guid = readNode[FIELD_VEHICLE_ID].InnerText; //Vehicle Id - will be used as guid
+            read.PlateNumber = readNode[FIELD_PLATE].InnerText;
+            read.stateCode = readNode[FIELD_STATE].InnerText;
+            string sharpname = readNode[FIELD_SHARP_NAME] != null ? readNode[FIELD_SHARP_NAME].InnerText : null;
+            if (!String.IsNullOrEmpty(sharpname))
             {
-                vehicleName = vehicleName.ToUpper();
-                if (vehicleName.Length > 25)
+                sharpname = sharpname.ToUpper();
+                if (sharpname.Length > 25)
                 {
-                    vehicleName = vehicleName.Substring(0, 25);
+                    sharpname = sharpname.Substring(0, 25);
                 }
-                read.sharpName = vehicleName;
+                read.sharpName = sharpname;
             }
-            string vehiclename = node1[FIELD_PATROLLER_NAME] != null ? node1[FIELD_PATROLLER_NAME].InnerText : null;
+            string vehiclename = readNode[FIELD_PATROLLER_NAME] != null ? readNode[FIELD_PATROLLER_NAME].InnerText : null;
             if (!String.IsNullOrEmpty(vehiclename))
             {
                 vehiclename = vehiclename.ToUpper();
@@ -647,10 +647,10 @@ namespace AlsaNix.Parsing
             }
             else
             {
-                read.vehiclename = vehicleName;
+                read.vehiclename = sharpname;
             }
 
-            string username = node1[FIELD_USER_NAME] != null ? node1[FIELD_USER_NAME].InnerText : null;
+            string username = readNode[FIELD_USER_NAME] != null ? readNode[FIELD_USER_NAME].InnerText : null;
             if (!String.IsNullOrEmpty(username))
             {
                 username = username.ToUpper();
@@ -663,16 +663,16 @@ namespace AlsaNix.Parsing
             }
             else
             {
-                read.username = vehicleName;
+                read.username = sharpname;
             }
 
-            DateTime date = DateTime.Parse(node1[FIELD_DATE].InnerText);
-            DateTime time = DateTime.Parse(node1[FIELD_TIME].InnerText);
+            DateTime date = DateTime.Parse(readNode[FIELD_DATE].InnerText);
+            DateTime time = DateTime.Parse(readNode[FIELD_TIME].InnerText);
             read.readDate = new DateTime(date.Year, date.Month, date.Day, time.Hour, time.Minute, time.Second);
-            if (node1[FIELD_LATITUDE] != null && node1[FIELD_LONGITUDE] != null)
+            if (readNode[FIELD_LATITUDE] != null && readNode[FIELD_LONGITUDE] != null)
             {
                 //If the coordinate cannot be parsed, using a 0 value
-                string sLongitude = node1[FIELD_LONGITUDE].InnerText;
+                string sLongitude = readNode[FIELD_LONGITUDE].InnerText;
                 decimal decimalValue = 0.0M;
                 if (Decimal.TryParse(sLongitude, out decimalValue))
                 {
@@ -683,7 +683,7 @@ namespace AlsaNix.Parsing
                     read.gpsX = 0;
                 }
                 //If the coordinate cannot be parsed, using a 0 value
-                string sLatitude = node1[FIELD_LATITUDE].InnerText;
+                string sLatitude = readNode[FIELD_LATITUDE].InnerText;
                 decimalValue = 0.0M;
                 if (Decimal.TryParse(sLatitude, out decimalValue))
                 {
@@ -694,29 +694,29 @@ namespace AlsaNix.Parsing
                     read.gpsY = 0;
                 }
             }
-            else if (node1[FIELD_LATITUDE_DMS] != null && node1[FIELD_LONGITUDE_DMS] != null)
+            else if (readNode[FIELD_LATITUDE_DMS] != null && readNode[FIELD_LONGITUDE_DMS] != null)
             {
                 //Given latitude and longitude in DMS 'W77.5 36 48' Save in Decimal, negative for W and S
                 decimal x_deg = 0;
                 decimal x_min = 0;
                 decimal x_sec = 0;
 
-                string[] longitude = node1[FIELD_LONGITUDE_DMS].InnerText.Substring(1).Split(' ');
+                string[] longitude = readNode[FIELD_LONGITUDE_DMS].InnerText.Substring(1).Split(' ');
                 x_deg = decimal.Parse(longitude[0]);
                 x_min = decimal.Parse(longitude[1]) / 60;
                 x_sec = decimal.Parse(longitude[2]) / 3600;
                 read.gpsX = x_deg < 0 ? 0 - ((x_deg *= -1) + x_min + x_sec) : x_deg + x_min + x_sec;
-                if (char.ToUpper(node1[FIELD_LONGITUDE_DMS].InnerText[0]) == 'W') read.gpsX = -Math.Abs(read.gpsX);
+                if (char.ToUpper(readNode[FIELD_LONGITUDE_DMS].InnerText[0]) == 'W') read.gpsX = -Math.Abs(read.gpsX);
 
                 decimal y_deg = 0;
                 decimal y_min = 0;
                 decimal y_sec = 0;
-                string[] latitude = node1[FIELD_LATITUDE_DMS].InnerText.Substring(1).Split(' ');
+                string[] latitude = readNode[FIELD_LATITUDE_DMS].InnerText.Substring(1).Split(' ');
                 y_deg = decimal.Parse(latitude[0]);
                 y_min = decimal.Parse(latitude[1]) / 60;
                 y_sec = decimal.Parse(latitude[2]) / 3600;
                 read.gpsY = y_deg < 0 ? 0 - ((y_deg *= -1) + y_min + y_sec) : y_deg + y_min + y_sec;
-                if (char.ToUpper(node1[FIELD_LATITUDE_DMS].InnerText[0]) == 'S') read.gpsY = -Math.Abs(read.gpsY);
+                if (char.ToUpper(readNode[FIELD_LATITUDE_DMS].InnerText[0]) == 'S') read.gpsY = -Math.Abs(read.gpsY);
             }
             else
             {
@@ -724,18 +724,18 @@ namespace AlsaNix.Parsing
                 read.gpsY = 0;
             }
             List<VehicleHitReadAttachmentInfo> attachments = new List<VehicleHitReadAttachmentInfo>();
-            if (!String.IsNullOrEmpty(node1[FIELD_PLATE_IMAGE].InnerText))
-                attachments.Add(new VehicleHitReadAttachmentInfo("VEHICLE_HIT_PLATE_IMAGE", node1[FIELD_PLATE_IMAGE].InnerText));
-            if (!String.IsNullOrEmpty(node1[FIELD_CONTEXT_IMAGE].InnerText))
-                attachments.Add(new VehicleHitReadAttachmentInfo("VEHICLE_HIT_CONTEXT_IMAGE", node1[FIELD_CONTEXT_IMAGE].InnerText));
-            if (!String.IsNullOrEmpty(node1[FIELD_OVERVIEW_IMAGE].InnerText))
-                attachments.Add(new VehicleHitReadAttachmentInfo("VEHICLE_HIT_OVERVIEW_IMAGE", node1[FIELD_OVERVIEW_IMAGE].InnerText));
+            if (!String.IsNullOrEmpty(readNode[FIELD_PLATE_IMAGE].InnerText))
+                attachments.Add(new VehicleHitReadAttachmentInfo("VEHICLE_HIT_PLATE_IMAGE", readNode[FIELD_PLATE_IMAGE].InnerText));
+            if (!String.IsNullOrEmpty(readNode[FIELD_CONTEXT_IMAGE].InnerText))
+                attachments.Add(new VehicleHitReadAttachmentInfo("VEHICLE_HIT_CONTEXT_IMAGE", readNode[FIELD_CONTEXT_IMAGE].InnerText));
+            if (!String.IsNullOrEmpty(readNode[FIELD_OVERVIEW_IMAGE].InnerText))
+                attachments.Add(new VehicleHitReadAttachmentInfo("VEHICLE_HIT_OVERVIEW_IMAGE", readNode[FIELD_OVERVIEW_IMAGE].InnerText));
             read.attachments = attachments.ToArray();
 
             //Please note that hotlists do not have this field
-            if (String.IsNullOrEmpty(zoneName) && node1[FIELD_PARKING_LOT] != null && !String.IsNullOrEmpty(node1[FIELD_PARKING_LOT].InnerText))
+            if (String.IsNullOrEmpty(zoneName) && readNode[FIELD_PARKING_LOT] != null && !String.IsNullOrEmpty(readNode[FIELD_PARKING_LOT].InnerText))
             {                
-                zoneName = node1[FIELD_PARKING_LOT].InnerText;
+                zoneName = readNode[FIELD_PARKING_LOT].InnerText;
             }
             
             if (zoneName != null)
@@ -754,53 +754,53 @@ namespace AlsaNix.Parsing
 
         public static VehicleHitReadInfo ParseEntranceReadFromXML(string xml, string zoneName)
         {
-            XmlDocument doc1 = new XmlDocument();
-            doc1.LoadXml("<root><EntranceRead>" + xml + "</EntranceRead></root>");
-            XmlNode node1 = doc1["root"][FIELD_ENTRANCEREAD];
+            XmlDocument xDoc = new XmlDocument();
+            xDoc.LoadXml("<root><EntranceRead>" + xml + "</EntranceRead></root>");
+            XmlNode readNode = xDoc["root"][FIELD_ENTRANCEREAD];
 
             if (String.IsNullOrEmpty(zoneName))
             {
                 throw new Exception("Invalid vehicle read: zone name not present or null");
             }
-            if (node1[FIELD_PLATENUMBER] == null || String.IsNullOrEmpty(node1[FIELD_PLATENUMBER].InnerText))
+            if (readNode[FIELD_PLATENUMBER] == null || String.IsNullOrEmpty(readNode[FIELD_PLATENUMBER].InnerText))
             {
                 throw new Exception("Invalid vehicle read: PlateNumber not present or null");
             }
-            if (node1[FIELD_READTIMESTAMPUTC] == null || String.IsNullOrEmpty(node1[FIELD_READTIMESTAMPUTC].InnerText))
+            if (readNode[FIELD_READTIMESTAMPUTC] == null || String.IsNullOrEmpty(readNode[FIELD_READTIMESTAMPUTC].InnerText))
             {
                 throw new Exception("Invalid vehicle read: ReadTimestampUtc not present or null");
             }
-            if (node1[FIELD_DEVICEID] == null)
+            if (readNode[FIELD_DEVICEID] == null)
             {
                 throw new Exception("Invalid vehicle read: DeviceId not present or null");
             }
-            if (node1[FIELD_LPRIMAGE] == null)
+            if (readNode[FIELD_LPRIMAGE] == null)
             {
                 throw new Exception("Invalid vehicle read: LprImage not present or null");
             }
-            if (node1[FIELD_READID] == null)
+            if (readNode[FIELD_READID] == null)
             {
                 throw new Exception("Invalid vehicle read: ReadId not present or null");
             }
 
             VehicleHitReadInfo read = new VehicleHitReadInfo();
-            read.guid = node1[FIELD_READID].InnerText; 
-            read.PlateNumber = node1[FIELD_PLATENUMBER].InnerText;
-            read.stateCode = node1[FIELD_PLATESTATE].InnerText;
+            read.guid = readNode[FIELD_READID].InnerText; 
+            read.PlateNumber = readNode[FIELD_PLATENUMBER].InnerText;
+            read.stateCode = readNode[FIELD_PLATESTATE].InnerText;
           
             read.vehiclename = "";
             read.username = "";
-            string timestamp = node1[FIELD_READTIMESTAMPUTC].InnerText;
+            string timestamp = readNode[FIELD_READTIMESTAMPUTC].InnerText;
             read.readDate = DateTimeOffset.Parse(timestamp).LocalDateTime;            
             //No GPS for EntranceRead, using a 0 value
             read.gpsX = 0;            
             read.gpsY = 0;
           
             List<VehicleHitReadAttachmentInfo> attachments = new List<VehicleHitReadAttachmentInfo>();
-            if (!String.IsNullOrEmpty(node1[FIELD_LPRIMAGE].InnerText))
-                attachments.Add(new VehicleHitReadAttachmentInfo("VEHICLE_HIT_PLATE_IMAGE", node1[FIELD_LPRIMAGE].InnerText));
-            if (node1[FIELD_CONTEXT_IMAGE] != null && !String.IsNullOrEmpty(node1[FIELD_CONTEXT_IMAGE].InnerText))
-                attachments.Add(new VehicleHitReadAttachmentInfo("VEHICLE_HIT_CONTEXT_IMAGE", node1[FIELD_CONTEXT_IMAGE].InnerText));
+            if (!String.IsNullOrEmpty(readNode[FIELD_LPRIMAGE].InnerText))
+                attachments.Add(new VehicleHitReadAttachmentInfo("VEHICLE_HIT_PLATE_IMAGE", readNode[FIELD_LPRIMAGE].InnerText));
+            if (readNode[FIELD_CONTEXT_IMAGE] != null && !String.IsNullOrEmpty(readNode[FIELD_CONTEXT_IMAGE].InnerText))
+                attachments.Add(new VehicleHitReadAttachmentInfo("VEHICLE_HIT_CONTEXT_IMAGE", readNode[FIELD_CONTEXT_IMAGE].InnerText));
             read.attachments = attachments.ToArray();
                         
             if (zoneName != null)

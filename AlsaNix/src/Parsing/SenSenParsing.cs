@@ -65,7 +65,7 @@ namespace AlsaNix.Parsing
                 case "PERMIT": return GetPermitHit(doc.DocumentElement);
                 case "OVERTIME": return GetOvertimeHit(doc.DocumentElement);
                 case "SHARED_PERMIT": return GetSharedPermitHit(doc.DocumentElement);
-                case "VIOLATION": return GetViolationtHit(doc.DocumentElement);
+                case "VIOLATION": return GetViolationHit(doc.DocumentElement);
                 default:
                     SOLRAZOError.Throw("Invalid hit type on file " + file.FullName);
                     return null;
@@ -309,7 +309,7 @@ namespace AlsaNix.Parsing
         /// <summary>
         /// Violation hit, type code "V"; one read plus an optional suggested violation code.
         /// </summary>
-        private static ApiSenSenHit GetViolationtHit(XmlElement xml)
+        private static ApiSenSenHit GetViolationHit(XmlElement xml)
         {
             var hit = new ApiSenSenHit();
             hit.hit_type = "V";

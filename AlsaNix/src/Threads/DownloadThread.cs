@@ -296,10 +296,8 @@ namespace AlsaNix.Threads
 				var file = MainService.export_dir + zone + ".txt";
 				try
 				{
-					FileInfo fileInfo = null;
-					fileInfo = new FileInfo(file);
-					if (fileInfo != null)
-						fileInfo.Create().Dispose();
+					FileInfo fileInfo = new FileInfo(file);
+					fileInfo.Create().Dispose();
 				}
 				catch (IOException ex)
 				{
@@ -438,7 +436,6 @@ namespace AlsaNix.Threads
 					warnSW.Flush();
 				}
 			}
-			return;
 		}
 
 		/// <summary>
@@ -451,8 +448,7 @@ namespace AlsaNix.Threads
 			{
 				//for each zone item
 				string itemInfo = null;
-				FileInfo fileInfo = null;
-				fileInfo = new FileInfo(MainService.export_dir + item.zoneCode + ".txt");
+				FileInfo fileInfo = new FileInfo(MainService.export_dir + item.zoneCode + ".txt");
 
 				try
 				{
@@ -524,8 +520,7 @@ namespace AlsaNix.Threads
 					}
 					else
 					{
-						if (fileInfo != null)
-							fileInfo.Create().Dispose();
+						fileInfo.Create().Dispose();
 					}
 
 					//add the new data to the end of the file

@@ -45,7 +45,7 @@ namespace AlsaNix.Threads
 				binding.MaxReceivedMessageSize = int.MaxValue;
 				binding.MaxBufferSize = int.MaxValue;
 
-				var endpointAddress = new System.ServiceModel.EndpointAddress(MainService.lorleno_url); ;
+				var endpointAddress = new System.ServiceModel.EndpointAddress(MainService.lorleno_url);
 
 				client = new LPRClient(binding, endpointAddress);
 
@@ -153,14 +153,14 @@ namespace AlsaNix.Threads
 			{
 				if (MainService.GenetecMode)
 				{
-					object info2 = GenetecParsing.ParseFile(info, versionNumber);
-					if (info2 != null)
+					object parsed = GenetecParsing.ParseFile(info, versionNumber);
+					if (parsed != null)
 					{
-						if (info2 is VehicleHitInfo)
+						if (parsed is VehicleHitInfo)
 						{
 							if (MainService.process_hits)
 							{
-								VehicleHitInfo theHit = info2 as VehicleHitInfo;
+								VehicleHitInfo theHit = parsed as VehicleHitInfo;
 
 								//create detail
 								var hitId = client.CreateHitDetail(MainService.lorleno_api_key, theHit.reads[0].username, VehicleHitInfo.ConvertToLPRHitItem(theHit));
@@ -168,15 +168,15 @@ namespace AlsaNix.Threads
 								//loop through reads
 								foreach (var read in theHit.reads)
 								{
-									var hitRead = client.CreateReadDetail(MainService.lorleno_api_key, hitId, VehicleHitReadInfo.ConvertToLPRHitRead(read));
+									var readId = client.CreateReadDetail(MainService.lorleno_api_key, hitId, VehicleHitReadInfo.ConvertToLPRHitRead(read));
 									// Images are sent only when the read was created with a
 									// positive id.
-									if(hitRead > 0)
+									if(readId > 0)
 									{
 										//loop through photos for this read
 										foreach (VehicleHitReadAttachmentInfo attach in read.attachments)
 										{
-											client.SendLPRImageContent(MainService.lorleno_api_key, hitRead, attach.data, attach.attachment_type, read.readDate);
+											client.SendLPRImageContent(MainService.lorleno_api_key, readId, attach.data, attach.attachment_type, read.readDate);
 										}
 									}
 								}
@@ -190,27 +190,27 @@ namespace AlsaNix.Threads
 								}
 							}
 						}
-						else if (info2 is VehicleHitReadInfo)
+						else if (parsed is VehicleHitReadInfo)
 						{
 							if (MainService.process_reads)
 							{
-								var theRead = info2 as VehicleHitReadInfo;
+								var theRead = parsed as VehicleHitReadInfo;
 
-								var readnum = client.CreateReadDetail(MainService.lorleno_api_key, null, VehicleHitReadInfo.ConvertToLPRHitRead(theRead));
+								var readId = client.CreateReadDetail(MainService.lorleno_api_key, null, VehicleHitReadInfo.ConvertToLPRHitRead(theRead));
 
 								if (MainService.process_read_images)
 								{
 									//loop through photos
 									foreach (VehicleHitReadAttachmentInfo attach in theRead.attachments)
 									{
-										client.SendLPRImageContent(MainService.lorleno_api_key, readnum, attach.data, attach.attachment_type, theRead.readDate);
+										client.SendLPRImageContent(MainService.lorleno_api_key, readId, attach.data, attach.attachment_type, theRead.readDate);
 									}
 								}
 							}
 						}
-						else if (info2 is Occupancy[] && MainService.process_occupancy)
+						else if (parsed is Occupancy[] && MainService.process_occupancy)
 						{
-							var occList = info2 as Occupancy[];
+							var occList = parsed as Occupancy[];
 							int idx = 0;
 							System.Collections.Generic.List<ApiOccupancyDetail> batch = new System.Collections.Generic.List<ApiOccupancyDetail>();
 							while (idx < occList.Length)
@@ -251,21 +251,21 @@ namespace AlsaNix.Threads
 				}
 				else if (MainService.SenSenMode)
 				{
-					var info2 = SenSenParsing.ParseFile(info, versionNumber);
-					if (info2 != null)
+					var parsed = SenSenParsing.ParseFile(info, versionNumber);
+					if (parsed != null)
 					{
-						if (info2 is ApiSenSenHit)
+						if (parsed is ApiSenSenHit)
 						{
 							if (MainService.process_hits)
 							{
-								client.CreateSenSenHit(MainService.lorleno_api_key,info2 as ApiSenSenHit);
+								client.CreateSenSenHit(MainService.lorleno_api_key,parsed as ApiSenSenHit);
 							}
 						}
-						else if (info2 is ApiSenSenRead)
+						else if (parsed is ApiSenSenRead)
 						{
 							if (MainService.process_reads)
 							{
-								client.CreateSenSenRead(MainService.lorleno_api_key, info2 as ApiSenSenRead);
+								client.CreateSenSenRead(MainService.lorleno_api_key, parsed as ApiSenSenRead);
 							}
 						}
 

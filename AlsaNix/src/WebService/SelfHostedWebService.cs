@@ -72,10 +72,10 @@ namespace AlsaNix.WebService
 
             service_host.AddServiceEndpoint(contract, binding, string.Empty); // string.Empty == "/"
 
-            var net_behavior = new ServiceMetadataBehavior();
-            net_behavior.HttpsGetEnabled = true;
-            net_behavior.HttpsGetUrl = uri;
-            service_host.Description.Behaviors.Add(net_behavior);
+            var metadata_behavior = new ServiceMetadataBehavior();
+            metadata_behavior.HttpsGetEnabled = true;
+            metadata_behavior.HttpsGetUrl = uri;
+            service_host.Description.Behaviors.Add(metadata_behavior);
         }
     }
 }
