@@ -37,7 +37,7 @@ namespace LORLENO_LPR_Status
         private TextEdit txtApiKey;
         private LabelControl lblServerURL;
         private TextEdit txtServerURL;
-        private LabelControl labelControl4;
+        private LabelControl lblSleepTo;
         private TimeEdit tmeEndSleep;
         private LabelControl lblSleep;
         private TimeEdit tmeStartSleep;
@@ -47,14 +47,14 @@ namespace LORLENO_LPR_Status
         private CheckEdit chkProcessHits;
         private CheckEdit chkProcessReadImages;
         private CheckEdit chkProcessReads;
-        private LabelControl labelControl1;
+        private LabelControl lblRetainData;
         private SpinEdit speRetainData;
         private LabelControl lblHitsDir;
         private TextEdit txtIgnoreCamera;
         private LabelControl lblIgnoreCamera;
         private LabelControl lblLPRMode;
         private ComboBoxEdit cboLPRMode;
-        private LabelControl labelControl2;
+        private LabelControl lblOccupancyToSend;
         private SpinEdit speOccupancyToSend;
         private CheckEdit chkProcessOccupancy;
 
@@ -96,21 +96,21 @@ namespace LORLENO_LPR_Status
             this.lblLastHit = new System.Windows.Forms.Label();
             this.tabFiles = new System.Windows.Forms.TabPage();
             this.tabSettings = new System.Windows.Forms.TabPage();
-            this.labelControl2 = new DevExpress.XtraEditors.LabelControl();
+            this.lblOccupancyToSend = new DevExpress.XtraEditors.LabelControl();
             this.speOccupancyToSend = new DevExpress.XtraEditors.SpinEdit();
             this.chkProcessOccupancy = new DevExpress.XtraEditors.CheckEdit();
             this.cboLPRMode = new DevExpress.XtraEditors.ComboBoxEdit();
             this.lblLPRMode = new DevExpress.XtraEditors.LabelControl();
             this.txtIgnoreCamera = new DevExpress.XtraEditors.TextEdit();
             this.lblIgnoreCamera = new DevExpress.XtraEditors.LabelControl();
-            this.labelControl1 = new DevExpress.XtraEditors.LabelControl();
+            this.lblRetainData = new DevExpress.XtraEditors.LabelControl();
             this.speRetainData = new DevExpress.XtraEditors.SpinEdit();
             this.chkProcessHits = new DevExpress.XtraEditors.CheckEdit();
             this.chkProcessReadImages = new DevExpress.XtraEditors.CheckEdit();
             this.chkProcessReads = new DevExpress.XtraEditors.CheckEdit();
             this.lblHitsDir = new DevExpress.XtraEditors.LabelControl();
             this.txtHitsDir = new DevExpress.XtraEditors.TextEdit();
-            this.labelControl4 = new DevExpress.XtraEditors.LabelControl();
+            this.lblSleepTo = new DevExpress.XtraEditors.LabelControl();
             this.tmeEndSleep = new DevExpress.XtraEditors.TimeEdit();
             this.lblSleep = new DevExpress.XtraEditors.LabelControl();
             this.tmeStartSleep = new DevExpress.XtraEditors.TimeEdit();
@@ -417,21 +417,21 @@ namespace LORLENO_LPR_Status
             // 
             // tabSettings
             // 
-            this.tabSettings.Controls.Add(this.labelControl2);
+            this.tabSettings.Controls.Add(this.lblOccupancyToSend);
             this.tabSettings.Controls.Add(this.speOccupancyToSend);
             this.tabSettings.Controls.Add(this.chkProcessOccupancy);
             this.tabSettings.Controls.Add(this.cboLPRMode);
             this.tabSettings.Controls.Add(this.lblLPRMode);
             this.tabSettings.Controls.Add(this.txtIgnoreCamera);
             this.tabSettings.Controls.Add(this.lblIgnoreCamera);
-            this.tabSettings.Controls.Add(this.labelControl1);
+            this.tabSettings.Controls.Add(this.lblRetainData);
             this.tabSettings.Controls.Add(this.speRetainData);
             this.tabSettings.Controls.Add(this.chkProcessHits);
             this.tabSettings.Controls.Add(this.chkProcessReadImages);
             this.tabSettings.Controls.Add(this.chkProcessReads);
             this.tabSettings.Controls.Add(this.lblHitsDir);
             this.tabSettings.Controls.Add(this.txtHitsDir);
-            this.tabSettings.Controls.Add(this.labelControl4);
+            this.tabSettings.Controls.Add(this.lblSleepTo);
             this.tabSettings.Controls.Add(this.tmeEndSleep);
             this.tabSettings.Controls.Add(this.lblSleep);
             this.tabSettings.Controls.Add(this.tmeStartSleep);
@@ -448,13 +448,13 @@ namespace LORLENO_LPR_Status
             this.tabSettings.Text = "Settings";
             this.tabSettings.UseVisualStyleBackColor = true;
             // 
-            // labelControl2
+            // lblOccupancyToSend
             // 
-            this.labelControl2.Location = new System.Drawing.Point(144, 207);
-            this.labelControl2.Name = "labelControl2";
-            this.labelControl2.Size = new System.Drawing.Size(234, 13);
-            this.labelControl2.TabIndex = 27;
-            this.labelControl2.Text = "Number of Occupancy Records to Send at once: ";
+            this.lblOccupancyToSend.Location = new System.Drawing.Point(144, 207);
+            this.lblOccupancyToSend.Name = "lblOccupancyToSend";
+            this.lblOccupancyToSend.Size = new System.Drawing.Size(234, 13);
+            this.lblOccupancyToSend.TabIndex = 27;
+            this.lblOccupancyToSend.Text = "Number of Occupancy Records to Send at once: ";
             // 
             // speOccupancyToSend
             // 
@@ -476,7 +476,7 @@ namespace LORLENO_LPR_Status
             0});
             this.speOccupancyToSend.Size = new System.Drawing.Size(90, 20);
             this.speOccupancyToSend.TabIndex = 26;
-            this.speOccupancyToSend.EditValueChanged += new System.EventHandler(this.speOccupancyToSend_CheckedChanged);
+            this.speOccupancyToSend.EditValueChanged += new System.EventHandler(this.speOccupancyToSend_EditValueChanged);
             // 
             // chkProcessOccupancy
             // 
@@ -527,13 +527,13 @@ namespace LORLENO_LPR_Status
             this.lblIgnoreCamera.TabIndex = 21;
             this.lblIgnoreCamera.Text = "Ignore Hits from these Cameras (seperate each camera name with a \";\"): ";
             // 
-            // labelControl1
+            // lblRetainData
             // 
-            this.labelControl1.Location = new System.Drawing.Point(17, 135);
-            this.labelControl1.Name = "labelControl1";
-            this.labelControl1.Size = new System.Drawing.Size(149, 13);
-            this.labelControl1.TabIndex = 20;
-            this.labelControl1.Text = "Number of days to retain data:";
+            this.lblRetainData.Location = new System.Drawing.Point(17, 135);
+            this.lblRetainData.Name = "lblRetainData";
+            this.lblRetainData.Size = new System.Drawing.Size(149, 13);
+            this.lblRetainData.TabIndex = 20;
+            this.lblRetainData.Text = "Number of days to retain data:";
             // 
             // speRetainData
             // 
@@ -555,7 +555,7 @@ namespace LORLENO_LPR_Status
             0});
             this.speRetainData.Size = new System.Drawing.Size(106, 20);
             this.speRetainData.TabIndex = 19;
-            this.speRetainData.EditValueChanged += new System.EventHandler(this.speRetainData_CheckedChanged);
+            this.speRetainData.EditValueChanged += new System.EventHandler(this.speRetainData_EditValueChanged);
             // 
             // chkProcessHits
             // 
@@ -602,13 +602,13 @@ namespace LORLENO_LPR_Status
             this.txtHitsDir.TabIndex = 14;
             this.txtHitsDir.EditValueChanged += new System.EventHandler(this.txtHitsDir_EditValueChanged);
             // 
-            // labelControl4
+            // lblSleepTo
             // 
-            this.labelControl4.Location = new System.Drawing.Point(250, 307);
-            this.labelControl4.Name = "labelControl4";
-            this.labelControl4.Size = new System.Drawing.Size(10, 13);
-            this.labelControl4.TabIndex = 13;
-            this.labelControl4.Text = "to";
+            this.lblSleepTo.Location = new System.Drawing.Point(250, 307);
+            this.lblSleepTo.Name = "lblSleepTo";
+            this.lblSleepTo.Size = new System.Drawing.Size(10, 13);
+            this.lblSleepTo.TabIndex = 13;
+            this.lblSleepTo.Text = "to";
             // 
             // tmeEndSleep
             // 

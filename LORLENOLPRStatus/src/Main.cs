@@ -180,7 +180,7 @@ namespace LORLENO_LPR_Status
 
                         String[] log_file_listing = MakeAPICall<String[]>("GetLogFileListing");
                         // A null listing clears and disables the combo, the same as an empty one.
-                        SetComboValues(cboLogFiles, (object[])log_file_listing);
+                        SetComboValues(cboLogFiles, log_file_listing);
 
                         // View Logs is enabled only when there is a file to select, which
                         // SetComboValues has already selected.
@@ -285,7 +285,7 @@ namespace LORLENO_LPR_Status
         /// Returns default(T) on any failure: false, 0 or null. The parameters form a flat array
         /// with names at even indexes and values at odd ones, so the length must be even.
         /// </summary>
-        private T MakeAPICall<T>(String method, String[] paramaters = null)
+        private T MakeAPICall<T>(String method, String[] parameters = null)
         {
             T deserialized_object = default(T);
 
@@ -294,7 +294,7 @@ namespace LORLENO_LPR_Status
                 // The service listens locally on port 14100; method names are appended as given.
                 StringBuilder url = new StringBuilder("http://localhost:14100/AlsaNix/json/" + method);
 
-                if (paramaters != null)
+                if (parameters != null)
                 {
                     url.Append("?");
 
@@ -302,11 +302,11 @@ namespace LORLENO_LPR_Status
                     // "?setting=lpr_mode&value=SENSEN"; each value is URL-encoded, so "A&B" is
                     // sent as "A%26B". An empty array adds only "?". An odd
                     // length indexes past the end, which the catch turns into default(T).
-                    for (int i = 0; i < paramaters.Length; i = i + 2)
+                    for (int i = 0; i < parameters.Length; i = i + 2)
                     {
-                        url.Append(paramaters[i] + "=" + Uri.EscapeDataString(paramaters[i + 1]));
+                        url.Append(parameters[i] + "=" + Uri.EscapeDataString(parameters[i + 1]));
 
-                        if (i + 2 < paramaters.Length)
+                        if (i + 2 < parameters.Length)
                         {
                             url.Append("&");
                         }
@@ -407,7 +407,7 @@ namespace LORLENO_LPR_Status
         private void btnFullSync_Click(object sender, EventArgs e)
         {
             // Runs on the UI thread, so the window waits for the service to reply.
-            bool result = MakeAPICall<bool>("ForceFullSync");
+            MakeAPICall<bool>("ForceFullSync");
         }
 
         private void btnViewLogs_Click(object sender, EventArgs e)
@@ -606,7 +606,7 @@ namespace LORLENO_LPR_Status
                 thread.Start();
         }
 
-        private void speRetainData_CheckedChanged(object sender, EventArgs e)
+        private void speRetainData_EditValueChanged(object sender, EventArgs e)
         {
             Thread thread = new Thread(delegate ()
             {
@@ -642,7 +642,7 @@ namespace LORLENO_LPR_Status
                 thread.Start();
         }
 
-        private void speOccupancyToSend_CheckedChanged(object sender, EventArgs e)
+        private void speOccupancyToSend_EditValueChanged(object sender, EventArgs e)
         {
             Thread thread = new Thread(delegate ()
             {
